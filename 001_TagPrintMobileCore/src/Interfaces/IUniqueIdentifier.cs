@@ -1,0 +1,7 @@
+namespace TagPrintMobile.Core.Interfaces
+{
+    public interface IUniqueIdentifier
+    {
+        int Id { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace TagPrintMobile.Core.Label
+{
+    /// <summary>
+    /// Outline shape of a label.
+    /// </summary>
+    public enum LabelShape
+    {
+        Rectangle,
+        Ellipse,
+    }
+}

@@ -1,0 +1,15 @@
+namespace TagPrintMobile.Core.Printing
+{
+    /// <summary>
+    /// Print modes, including modes for each patch-panel layout.
+    /// </summary>
+    public enum ContinuousMode
+    {
+        DieCut, Continuous, RapidNet,
+        RapidNetModularLabel,
+        RapidNetCassetteLabel,
+        UniversalPatchPanel,
+        AngledPatchPanel,
+        User
+    }
+}
