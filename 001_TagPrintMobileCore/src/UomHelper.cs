@@ -21,7 +21,7 @@ namespace TagPrintMobile.Core
             return (value / dpi) * OneInch;
         }
 
-        public static int UomToDots(double value, double dpi)
+        public static int UomToDots(this double value, double dpi)
         {
             // Rounds down to whole dots, e.g. 1000 at 203 dpi gives 7.99, so 7.
             return (int)Math.Floor((value / OneInch) * dpi);

@@ -6,10 +6,10 @@ namespace TagPrintMobile.Core.Printing
     public enum ContinuousMode
     {
         DieCut, Continuous, RapidNet,
-        RapidNetModularLabel,
-        RapidNetCassetteLabel,
+        RapidNetModularPanel,
+        RapidNetCassette,
         UniversalPatchPanel,
         AngledPatchPanel,
-        User
+        UserEntered
     }
 }

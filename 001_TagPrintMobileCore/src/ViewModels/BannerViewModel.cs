@@ -1019,7 +1019,7 @@ namespace TagPrintMobile.Core.ViewModels
                 string family = DriverNameForPrinter(Printer);
                 // First throws when no label matches. The catch turns that into a user error
                 // instead of an unhandled failure.
-                Label.Label model = labelRepository.First(l => l.Name == Material && (l.Family == family || l.Family == "All"));
+                Label model = labelRepository.First(l => l.Name == Material && (l.Family == family || l.Family == "All"));
                 label = LabelTemplate.FromLabel(model);
             }
             catch (Exception)
