@@ -208,6 +208,21 @@ namespace TagPrintMobile.Droid
 			// aapt resource value: 0x7f020027
 			public const int TutorialTab = 2130837543;
 			
+			// aapt resource value: 0x7f020028
+			public const int ImportData = 2130837544;
+			
+			// aapt resource value: 0x7f020029
+			public const int NewLabel = 2130837545;
+			
+			// aapt resource value: 0x7f02002a
+			public const int Printers = 2130837546;
+			
+			// aapt resource value: 0x7f02002b
+			public const int Tutorial = 2130837547;
+			
+			// aapt resource value: 0x7f02002c
+			public const int Settings = 2130837548;
+			
 			static Drawable()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -610,6 +625,75 @@ namespace TagPrintMobile.Droid
 			// aapt resource value: 0x7f040081
 			public const int webview = 2130968705;
 			
+			// aapt resource value: 0x7f040082
+			public const int AboutVersionTextView = 2130968706;
+			
+			// aapt resource value: 0x7f040083
+			public const int button3 = 2130968707;
+			
+			// aapt resource value: 0x7f040084
+			public const int button4 = 2130968708;
+			
+			// aapt resource value: 0x7f040085
+			public const int button5 = 2130968709;
+			
+			// aapt resource value: 0x7f040086
+			public const int editText = 2130968710;
+			
+			// aapt resource value: 0x7f040087
+			public const int buttonSequence = 2130968711;
+			
+			// aapt resource value: 0x7f040088
+			public const int settingsDistance = 2130968712;
+			
+			// aapt resource value: 0x7f040089
+			public const int settingsGap = 2130968713;
+			
+			// aapt resource value: 0x7f04008a
+			public const int settingsCutEvery = 2130968714;
+			
+			// aapt resource value: 0x7f04008b
+			public const int sequenceSettingsGroup = 2130968715;
+			
+			// aapt resource value: 0x7f04008c
+			public const int action_print = 2130968716;
+			
+			// aapt resource value: 0x7f04008d
+			public const int action_save = 2130968717;
+			
+			// aapt resource value: 0x7f04008e
+			public const int action_add = 2130968718;
+			
+			// aapt resource value: 0x7f04008f
+			public const int buttonDelete = 2130968719;
+			
+			// aapt resource value: 0x7f040090
+			public const int emptyPrinterListMessage = 2130968720;
+			
+			// aapt resource value: 0x7f040091
+			public const int tab_title = 2130968721;
+			
+			// aapt resource value: 0x7f040092
+			public const int tab_icon = 2130968722;
+			
+			// aapt resource value: 0x7f040093
+			public const int userManualWeb = 2130968723;
+			
+			// aapt resource value: 0x7f040094
+			public const int verticalOffset_ValueField = 2130968724;
+			
+			// aapt resource value: 0x7f040095
+			public const int reverseDisplay_BoolField = 2130968725;
+			
+			// aapt resource value: 0x7f040096
+			public const int dataMenuList = 2130968726;
+			
+			// aapt resource value: 0x7f040097
+			public const int patchPanelMenuList = 2130968727;
+			
+			// aapt resource value: 0x7f040098
+			public const int tutorialList = 2130968728;
+			
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -767,6 +851,36 @@ namespace TagPrintMobile.Droid
 			// aapt resource value: 0x7f03002f
 			public const int WebView = 2130903087;
 			
+			// aapt resource value: 0x7f030030
+			public const int bannerView = 2130903088;
+			
+			// aapt resource value: 0x7f030031
+			public const int homeview = 2130903089;
+			
+			// aapt resource value: 0x7f030032
+			public const int homeview_tab = 2130903090;
+			
+			// aapt resource value: 0x7f030033
+			public const int printerDetailView = 2130903091;
+			
+			// aapt resource value: 0x7f030034
+			public const int printerListView = 2130903092;
+			
+			// aapt resource value: 0x7f030035
+			public const int DataTopMenuView = 2130903093;
+			
+			// aapt resource value: 0x7f030036
+			public const int PatchPanelMenuLayout = 2130903094;
+			
+			// aapt resource value: 0x7f030037
+			public const int TutorialListLayout = 2130903095;
+			
+			// aapt resource value: 0x7f030038
+			public const int TutorialLayout = 2130903096;
+			
+			// aapt resource value: 0x7f030039
+			public const int UserManualLayout = 2130903097;
+			
 			static Layout()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -777,6 +891,31 @@ namespace TagPrintMobile.Droid
 			}
 		}
 
+		public class Menu
+		{
+			
+			// aapt resource value: 0x7f070000
+			public const int add = 2131165184;
+			
+			// aapt resource value: 0x7f070001
+			public const int addpatchpanellabel = 2131165185;
+			
+			// aapt resource value: 0x7f070002
+			public const int homeview = 2131165186;
+			
+			// aapt resource value: 0x7f070003
+			public const int printerdetailview = 2131165187;
+			
+			static Menu()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Menu()
+			{
+			}
+		}
+		
 		public class String
 		{
 			// aapt resource value: 0x7f060001

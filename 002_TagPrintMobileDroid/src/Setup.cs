@@ -7,7 +7,6 @@ using Cirrious.CrossCore.Droid.Platform;
 using Cirrious.CrossCore.IoC;
 using Cirrious.MvvmCross.Dialog.Droid;
 using TagPrintMobile.Core;
-using TagPrintMobile.Core.Converters;
 using TagPrintMobile.Core.Interfaces;
 using TagPrintMobile.Droid.Services;
 using TagPrintMobile.Droid.Helpers;

@@ -18,11 +18,11 @@ namespace TagPrintMobile.Droid.Converters
         {
             switch (value)
             {
-                case PrinterState.NotSuccessful:
+                case PrinterState.Offline:
                     return "Images/glyphicons_197_remove_red.png";
-                case PrinterState.Successful:
+                case PrinterState.Online:
                     return "Images/glyphicons_198_ok_green.png";
-                case PrinterState.Unknown:
+                case PrinterState.Invalid:
                     return "Images/glyphicons_198_ok_gray.png";
                 default:
                     // Any value other than the three handled, such as an integer cast to

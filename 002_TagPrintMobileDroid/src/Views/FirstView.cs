@@ -6,7 +6,6 @@ namespace TagPrintMobile.Droid.Views
     using Android.Views;
     using Cirrious.MvvmCross.Binding.Droid.BindingContext;
     using Cirrious.MvvmCross.Droid.Views;
-    using TagPrintMobile.Core.Converters;
     using TagPrintMobile.Core.ViewModels;
     using TagPrintMobile.Droid.Views;
 

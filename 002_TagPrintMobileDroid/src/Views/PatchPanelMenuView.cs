@@ -3,13 +3,11 @@ namespace TagPrintMobile.Droid.Views
     #region
 
     using Android.App;
-    using Android.Database;
     using Android.OS;
     using Android.Views;
     using Android.Widget;
 
     using Cirrious.CrossCore;
-    using Cirrious.CrossCore.Droid.Views;
 
     using TagPrintMobile.Core.ViewModels;
     using Cirrious.MvvmCross.Plugins.Messenger;
