@@ -128,12 +128,20 @@ namespace Android.App
         }
 
         /// <summary>
-        /// Queues the action for the main thread, as a phone's looper does.
+        /// Queues the action for the main thread, as a phone's looper does; once the device is
+        /// shut down, nothing runs any more.
         /// </summary>
         private void Post(Action action)
         {
             Interlocked.Increment(ref pending);
-            queue.Add(action);
+            try
+            {
+                queue.Add(action);
+            }
+            catch (InvalidOperationException)
+            {
+                Interlocked.Decrement(ref pending);
+            }
         }
 
         /// <summary>

@@ -120,7 +120,7 @@ namespace Android.Widget
             var spanned = text as ISpanned;
             var shown = spanned == null || text.Length() == 0 ? text.ToString()
                 : System.Net.WebUtility.HtmlDecode(Html.ToHtml(spanned).Replace("<p dir=\"ltr\">", "").Replace("</p>\n", "").Replace("<br>\n", "\n")).Replace('\u00A0', ' ');
-            return "\"" + shown + "\"";
+            return "\"" + shown + "\"" + (Gravity == GravityFlags.NoGravity ? string.Empty : " aligned " + Gravity);
         }
     }
 

@@ -6,6 +6,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace PrinterStandIn
@@ -65,7 +66,7 @@ namespace PrinterStandIn
             listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             listener.Start();
             this.listeners.Add(listener);
-            Task.Run(() => AcceptLoop(listener, serve));
+            new Thread(() => AcceptLoop(listener, serve)) { IsBackground = true }.Start();
         }
 
         private static void AcceptLoop(TcpListener listener, Action<NetworkStream> serve)
