@@ -1005,8 +1005,7 @@ namespace TagPrintMobile.Core.ViewModels
             if (!printer.Qualify())
             {
                 Reporter.ReportError("Printer is offline or not a qualified DrariLio printer.");
-                // This assigns the field directly, so no property change is raised on this path.
-                this.isPrinting = false;
+                this.IsPrinting = false;
                 messenger.Publish(new PrintJobEnded(this));
                 return;
             }
@@ -1025,7 +1024,7 @@ namespace TagPrintMobile.Core.ViewModels
             catch (Exception)
             {
                 Reporter.ReportError("The material selected is not defined in the labels database for this printer type.");
-                this.isPrinting = false;
+                this.IsPrinting = false;
                 messenger.Publish(new PrintJobEnded(this));
                 return;
             }
@@ -1034,7 +1033,7 @@ namespace TagPrintMobile.Core.ViewModels
             if (!MaterialList.Contains(Material))
             {
                 Reporter.ReportError("The material selected is not available for the mode.  Please select a valid material and try again.");
-                this.isPrinting = false;
+                this.IsPrinting = false;
                 messenger.Publish(new PrintJobEnded(this));
                 return;
             }
@@ -1195,12 +1194,8 @@ namespace TagPrintMobile.Core.ViewModels
                             }
                         }
 
-                        // IsLast is never set back to false once set, so it stays true for every
-                        // label after the first set ends.
-                        if (i == PrintCount)
-                        {
-                            options.IsLast = true;
-                        }
+                        // The last label of each set gets the printer's finishing feed.
+                        options.IsLast = i == PrintCount;
 
                         // compute text origin width
                         double offsetX = x*(labelWidth + label.SheetData.ColumnGap);

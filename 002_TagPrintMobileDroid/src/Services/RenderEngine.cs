@@ -5,6 +5,7 @@ namespace TagPrintMobile.Droid.Services
     using System.IO;
     using System.Linq;
     using System.Text.RegularExpressions;
+    using System.Threading;
     using Android.Content.Res;
     using Android.Graphics;
     using Android.Text;
@@ -29,6 +30,8 @@ namespace TagPrintMobile.Droid.Services
         private double scale;
 
         private float adjust;
+
+        private static int fileCount;
 
         public RenderEngine()
         {
@@ -163,7 +166,7 @@ namespace TagPrintMobile.Droid.Services
             var parsedmarkdown = ParseMarkdown(nopstr);
 
             // We must have Markup if it changed
-            bool isMarkup = !markdown.Equals(parsedmarkdown);
+            bool isMarkup = !nopstr.Equals(parsedmarkdown);
 
             // Markup detection only selects bold for the whole block; the Html parse handles any
             // remaining tags.
@@ -292,14 +295,12 @@ namespace TagPrintMobile.Droid.Services
             return tempstr;
         }
         /// <summary>
-        /// Returns only the text inside the first and last double asterisks; any text outside them
-        /// is dropped.
+        /// Drops the double asterisks around marked text and keeps the text around them.
         /// </summary>
         private static string ParseMarkdown(string text)
         {
             var regex = new Regex(@"(\*{2})(.+)(\*{2})", RegexOptions.Compiled | RegexOptions.IgnoreCase);
-            var match = regex.Match(text);
-            return !match.Success ? text : match.Groups[2].Value;
+            return regex.Replace(text, "$2");
         }
 
         /// <summary>
@@ -398,8 +399,8 @@ namespace TagPrintMobile.Droid.Services
         public void Write(byte[] bytes)
         {
             var path = Android.OS.Environment.ExternalStorageDirectory.Path;
-            // Timestamped names to the second; two writes within one second overwrite each other.
-            var filename = Path.Combine(path, "output" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".png");
+            // Timestamped and numbered, so the labels of one job never overwrite each other.
+            var filename = Path.Combine(path, "output" + DateTime.Now.ToString("yyyyMMddHHmmss") + "-" + Interlocked.Increment(ref fileCount) + ".png");
             File.WriteAllBytes(filename, bytes);
         }
     }
