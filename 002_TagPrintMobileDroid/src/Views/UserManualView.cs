@@ -22,9 +22,6 @@ namespace TagPrintMobile.Droid.Views
             var url = "http://manuals.example/documents/manuals/userGuide_Android.pdf";
 
             webview.LoadUrl("http://docs.google.com/gview?embedded=true&url=" + url);
-            // Finish runs straight after the load starts, so the activity closes as soon as it is
-            // created.
-            this.Finish();
         }
 
         public override bool OnMenuItemSelected(int featureId, IMenuItem item)
