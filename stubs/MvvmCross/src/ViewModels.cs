@@ -132,49 +132,11 @@ namespace Cirrious.MvvmCross.ViewModels
         bool CanExecute();
     }
 
-    public class MvxCommand : IMvxCommand
+    public class MvxCommand : MvxCommand<object>
     {
-        private readonly Action execute;
-        private readonly Func<bool> canExecute;
-
         public MvxCommand(Action execute, Func<bool> canExecute = null)
+            : base(ignored => execute(), canExecute == null ? (Func<object, bool>)null : ignored => canExecute())
         {
-            this.execute = execute;
-            this.canExecute = canExecute;
-        }
-
-        public event EventHandler CanExecuteChanged;
-
-        public bool CanExecute(object parameter)
-        {
-            return canExecute == null || canExecute();
-        }
-
-        public bool CanExecute()
-        {
-            return CanExecute(null);
-        }
-
-        public void Execute(object parameter)
-        {
-            if (CanExecute(parameter))
-            {
-                execute();
-            }
-        }
-
-        public void Execute()
-        {
-            Execute(null);
-        }
-
-        public void RaiseCanExecuteChanged()
-        {
-            var handler = CanExecuteChanged;
-            if (handler != null)
-            {
-                handler(this, EventArgs.Empty);
-            }
         }
     }
 
