@@ -27,7 +27,7 @@ namespace TagPrintMobile.Tests
             return printer;
         }
 
-        public static void AddPrinter(string name, string host, string driver = "TT230SMC")
+        private static void AddPrinter(string name, string host, string driver = "TT230SMC")
         {
             Mvx.Resolve<IRepositoryService<Printer>>().Add(new Printer { Name = name, HostName = host, Port = 9100, DriverName = driver, Heat = 0.5f, Speed = 0.5f });
         }
