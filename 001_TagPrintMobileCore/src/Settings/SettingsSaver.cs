@@ -61,21 +61,21 @@ namespace TagPrintMobile.Core.Settings
             try
             {
                 IDictionary<string, string> currentSettings;
-                // Taking and clearing the settings under the lock lets the next SaveSettings queue
-                // a new write.
+                // Taking the settings and writing them under the lock keeps to one write at a
+                // time; a SaveSettings meanwhile waits, then queues the next write.
                 lock (lockObject)
                 {
                     currentSettings = settings;
                     settings = null;
+                    if (currentSettings == null)
+                        return;
+
+                    var jsonConverter = Mvx.Resolve<IMvxJsonConverter>();
+                    var jsonrep = jsonConverter.SerializeObject(currentSettings);
+
+                    var store = Mvx.Resolve<IMvxFileStore>();
+                    store.WriteFile(fileName, jsonrep);
                 }
-                if (currentSettings == null)
-                    return;
-
-                var jsonConverter = Mvx.Resolve<IMvxJsonConverter>();
-                var jsonrep = jsonConverter.SerializeObject(currentSettings);
-
-                var store = Mvx.Resolve<IMvxFileStore>();
-                store.WriteFile(fileName, jsonrep);
             }
             catch (Exception exception)
             {

@@ -86,6 +86,9 @@ namespace TagPrintMobile.Core.ViewModels
         private const string SequenceMarkupPattern = @"(\*\*|__|//)*{(\*\*|__|//)*\+(\*\*|__|//)*1(\*\*|__|//)*}(\*\*|__|//)*";
 
         private IList<string> sequenceList = new List<string>();
+
+        // One saver, so that its writes of the settings file follow each other.
+        private readonly SettingsSaver settingsSaver = new SettingsSaver("BannerSettings.json");
         #endregion
 
         public BannerViewModel(IRepository<Printer> printerRepository, LabelRepository labelRepository, IMvxMessenger messenger)
@@ -759,7 +762,7 @@ namespace TagPrintMobile.Core.ViewModels
         {
             // Rewrites every setting on each change, so the file always holds a complete set of
             // keys.
-            SettingsSaver s = new SettingsSaver("BannerSettings.json");
+            SettingsSaver s = this.settingsSaver;
 
             Dictionary<string, string> settings = new Dictionary<string, string>
                                                   {
