@@ -26,6 +26,7 @@ namespace Android.App
         private readonly List<Exception> crashes = new List<Exception>();
         private readonly Thread mainThread;
         private readonly Assembly app;
+        private readonly Type resource;
         private readonly string folder;
         private StringWriter output = new StringWriter();
         private int pending;
@@ -33,6 +34,7 @@ namespace Android.App
         private Device(Assembly app, string folder)
         {
             this.app = app;
+            resource = app.GetTypes().First(t => t.Name == "Resource" && t.GetNestedType("Id") != null);
             this.folder = folder;
             mainThread = new Thread(() =>
             {
@@ -678,8 +680,7 @@ namespace Android.App
         /// </summary>
         internal static Type ResourceClass(string kind)
         {
-            var resource = Current.app.GetTypes().First(t => t.Name == "Resource" && t.GetNestedType("Id") != null);
-            return kind == null ? resource : resource.GetNestedType(kind);
+            return kind == null ? Current.resource : Current.resource.GetNestedType(kind);
         }
 
         /// <summary>
