@@ -13,12 +13,6 @@ namespace TagPrintMobile.Tests
     /// </summary>
     public sealed class AppOnDevice : IDisposable
     {
-        static AppOnDevice()
-        {
-            // Printer checks wait on sockets in pool threads, with a short connect timeout.
-            ThreadPool.SetMinThreads(32, 32);
-        }
-
         public AppOnDevice(string folder = null)
         {
             Folder = folder ?? Path.Combine(Path.GetTempPath(), "tagprint-" + Guid.NewGuid().ToString("N"));

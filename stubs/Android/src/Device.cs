@@ -93,6 +93,8 @@ namespace Android.App
             {
                 Current.Shutdown();
             }
+            // The app waits on socket connects in pool threads, and on .NET a connect's completion needs a pool thread too.
+            ThreadPool.SetMinThreads(32, 32);
             var folder = Path.GetFullPath(deviceFolder);
             Directory.CreateDirectory(Path.Combine(folder, "sdcard"));
             Directory.CreateDirectory(Path.Combine(folder, "data", "Documents"));
