@@ -192,11 +192,6 @@ namespace Android.App
         {
             Device.Current.Finish(this);
         }
-
-        public void RunOnUiThread(Action action)
-        {
-            Device.Current.RunOnMainThread(action);
-        }
     }
 
     /// <summary>
@@ -232,20 +227,16 @@ namespace Android.App
 
         public bool Cancelable { get; set; }
 
-        public bool IsShowing { get; private set; }
-
         internal readonly List<KeyValuePair<string, EventHandler<DialogClickEventArgs>>> Buttons =
             new List<KeyValuePair<string, EventHandler<DialogClickEventArgs>>>();
 
         public void Show()
         {
-            IsShowing = true;
             Device.Current.ShowDialog(this);
         }
 
         public void Dismiss()
         {
-            IsShowing = false;
             Device.Current.DismissDialog(this);
         }
 
@@ -290,24 +281,18 @@ namespace Android.App
 
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler)
             {
-                return AddButton(text, handler, -1);
+                return AddButton(text, handler);
             }
 
             public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler)
             {
-                return AddButton(text, handler, -2);
+                return AddButton(text, handler);
             }
 
-            private Builder AddButton(string text, EventHandler<DialogClickEventArgs> handler, int which)
+            private Builder AddButton(string text, EventHandler<DialogClickEventArgs> handler)
             {
-                dialog.Buttons.Add(new KeyValuePair<string, EventHandler<DialogClickEventArgs>>(text,
-                    (sender, args) => handler(sender, new DialogClickEventArgs(which))));
+                dialog.Buttons.Add(new KeyValuePair<string, EventHandler<DialogClickEventArgs>>(text, handler));
                 return this;
-            }
-
-            public AlertDialog Create()
-            {
-                return dialog;
             }
 
             public AlertDialog Show()
@@ -330,11 +315,8 @@ namespace Android.App
         {
         }
 
-        public ProgressDialogStyle Style { get; private set; }
-
         public void SetProgressStyle(ProgressDialogStyle style)
         {
-            Style = style;
         }
     }
 }

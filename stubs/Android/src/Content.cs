@@ -123,13 +123,6 @@ namespace Android.Content
 
         public Android.Net.Uri Data { get; private set; }
 
-        public ActivityFlags Flags { get; private set; }
-
-        public IDictionary<string, object> Extras
-        {
-            get { return extras; }
-        }
-
         public Intent PutExtra(string name, string value)
         {
             extras[name] = value;
@@ -163,7 +156,6 @@ namespace Android.Content
 
         public Intent SetFlags(ActivityFlags flags)
         {
-            Flags = flags;
             return this;
         }
 
@@ -190,12 +182,6 @@ namespace Android.Content
 
     public class DialogClickEventArgs : EventArgs
     {
-        public DialogClickEventArgs(int which)
-        {
-            Which = which;
-        }
-
-        public int Which { get; private set; }
     }
 }
 
@@ -215,8 +201,6 @@ namespace Android.Content.PM
 
     public class PackageInfo : Java.Lang.Object
     {
-        public string PackageName { get; set; }
-
         public string VersionName { get; set; }
 
         public int VersionCode { get; set; }
@@ -244,7 +228,6 @@ namespace Android.Content.PM
             }
             return new PackageInfo
             {
-                PackageName = packageName,
                 VersionName = (string)manifest.Attribute(android + "versionName"),
                 VersionCode = (int)manifest.Attribute(android + "versionCode")
             };
@@ -311,11 +294,6 @@ namespace Android.Net
         public static Uri FromFile(Java.IO.File file)
         {
             return new Uri("file://" + file.AbsolutePath);
-        }
-
-        public static Uri Parse(string uriString)
-        {
-            return new Uri(uriString);
         }
 
         public override string ToString()

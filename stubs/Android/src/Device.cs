@@ -235,7 +235,7 @@ namespace Android.App
                     FindView<Spinner>(args).SetSelection(Number(args, 1));
                     break;
                 case "progress":
-                    FindView<SeekBar>(args).SetProgress(Number(args, 1), true);
+                    FindView<SeekBar>(args).Progress = Number(args, 1);
                     break;
                 case "item":
                     FindView<AdapterView>(args).PerformItemClick(Number(args, 1));
@@ -539,7 +539,7 @@ namespace Android.App
                 throw new DeviceException("no dialog button " + string.Join(" ", args));
             }
             dialog.Dismiss();
-            button.Value(dialog, null);
+            button.Value(dialog, new DialogClickEventArgs());
         }
 
         private IMenu OptionsMenu(Activity activity)

@@ -37,11 +37,6 @@ namespace Android.Graphics
         public static Color WhiteSmoke { get { return new Color(0xFFF5F5F5); } }
         public static Color LightGray { get { return new Color(0xFFD3D3D3); } }
 
-        public int ToArgb()
-        {
-            return argb;
-        }
-
         public static implicit operator int(Color color)
         {
             return color.argb;
@@ -285,8 +280,6 @@ namespace Android.Graphics
             this.bitmap = bitmap;
             Sk = new SKCanvas(bitmap.Sk);
         }
-
-        public int Width { get { return bitmap.Width; } }
 
         public int Height { get { return bitmap.Height; } }
 

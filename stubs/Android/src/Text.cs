@@ -271,7 +271,7 @@ namespace Android.Text
                     var tag = source.Substring(i + 1, close - i - 1);
                     var end = tag.StartsWith("/");
                     var name = new string(tag.TrimStart('/').TakeWhile(char.IsLetterOrDigit).ToArray()).ToLowerInvariant();
-                    var kind = name == "b" || name == "strong" ? 'b' : name == "i" || name == "em" || name == "cite" || name == "dfn" ? 'i' : name == "u" ? 'u' : ' ';
+                    var kind = name == "b" || name == "i" || name == "u" ? name[0] : ' ';
                     if (name == "br" && !end)
                     {
                         text.Append('\n');
@@ -401,12 +401,9 @@ namespace Android.Text
                 case "lt": return "<";
                 case "gt": return ">";
                 case "amp": return "&";
-                case "quot": return "\"";
-                case "apos": return "'";
                 case "nbsp": return " ";
             }
-            var hex = name.StartsWith("#x") || name.StartsWith("#X");
-            if (!name.StartsWith("#") || !int.TryParse(name.Substring(hex ? 2 : 1), hex ? NumberStyles.AllowHexSpecifier : NumberStyles.None, CultureInfo.InvariantCulture, out code) || code > 0x10FFFF)
+            if (!name.StartsWith("#") || !int.TryParse(name.Substring(1), NumberStyles.None, CultureInfo.InvariantCulture, out code) || code > 0x10FFFF)
             {
                 return null;
             }

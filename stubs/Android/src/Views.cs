@@ -91,13 +91,10 @@ namespace Android.Views
 
         public string ContentDescription { get; set; }
 
-        public Android.Graphics.Color BackgroundColor { get; private set; }
-
         public ViewGroup Parent { get; internal set; }
 
         public void SetBackgroundColor(Android.Graphics.Color color)
         {
-            BackgroundColor = color;
         }
 
         public bool PerformClick()
@@ -155,11 +152,6 @@ namespace Android.Views
         {
             child.Parent = this;
             children.Add(child);
-        }
-
-        public void RemoveAllViews()
-        {
-            children.Clear();
         }
 
         public override View FindViewById(int id)
@@ -269,11 +261,6 @@ namespace Android.Views
         public Context Context { get; private set; }
 
         public IFactory Factory { get; set; }
-
-        public static LayoutInflater From(Context context)
-        {
-            return new LayoutInflater(context);
-        }
 
         public View Inflate(int resource, ViewGroup root)
         {

@@ -101,17 +101,6 @@ namespace Android.Widget
         {
         }
 
-        public bool OnEditorAction(ImeAction actionId)
-        {
-            var args = new EditorActionEventArgs(actionId);
-            var handler = EditorAction;
-            if (handler != null)
-            {
-                handler(this, args);
-            }
-            return args.Handled;
-        }
-
         /// <summary>
         /// Bold, italic and underlined runs show as b, i and u tags.
         /// </summary>
@@ -184,12 +173,6 @@ namespace Android.Widget
 
         public class CheckedChangeEventArgs : EventArgs
         {
-            public CheckedChangeEventArgs(bool isChecked)
-            {
-                IsChecked = isChecked;
-            }
-
-            public bool IsChecked { get; private set; }
         }
 
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
@@ -207,7 +190,7 @@ namespace Android.Widget
                 var handler = CheckedChange;
                 if (handler != null)
                 {
-                    handler(this, new CheckedChangeEventArgs(value));
+                    handler(this, new CheckedChangeEventArgs());
                 }
             }
         }
@@ -288,40 +271,29 @@ namespace Android.Widget
 
         public class ProgressChangedEventArgs : EventArgs
         {
-            public ProgressChangedEventArgs(int progress, bool fromUser)
-            {
-                Progress = progress;
-                FromUser = fromUser;
-            }
-
-            public int Progress { get; private set; }
-
-            public bool FromUser { get; private set; }
         }
 
         public event EventHandler<ProgressChangedEventArgs> ProgressChanged;
 
+        /// <summary>
+        /// Values are kept between 0 and Max; a change raises ProgressChanged.
+        /// </summary>
         public override int Progress
         {
             get { return progress; }
-            set { SetProgress(value, false); }
-        }
-
-        /// <summary>
-        /// A person moving the bar; values are kept between 0 and Max.
-        /// </summary>
-        public void SetProgress(int value, bool fromUser)
-        {
-            value = System.Math.Max(0, System.Math.Min(Max, value));
-            if (progress == value)
+            set
             {
-                return;
-            }
-            progress = value;
-            var handler = ProgressChanged;
-            if (handler != null)
-            {
-                handler(this, new ProgressChangedEventArgs(value, fromUser));
+                value = System.Math.Max(0, System.Math.Min(Max, value));
+                if (progress == value)
+                {
+                    return;
+                }
+                progress = value;
+                var handler = ProgressChanged;
+                if (handler != null)
+                {
+                    handler(this, new ProgressChangedEventArgs());
+                }
             }
         }
     }
@@ -481,12 +453,6 @@ namespace Android.Widget
 
         public class TabChangeEventArgs : EventArgs
         {
-            public TabChangeEventArgs(string tabId)
-            {
-                TabId = tabId;
-            }
-
-            public string TabId { get; private set; }
         }
 
         public event EventHandler<TabChangeEventArgs> TabChanged;
@@ -536,7 +502,7 @@ namespace Android.Widget
                 var handler = TabChanged;
                 if (handler != null)
                 {
-                    handler(this, new TabChangeEventArgs(tabs[value].Tag));
+                    handler(this, new TabChangeEventArgs());
                 }
             }
         }

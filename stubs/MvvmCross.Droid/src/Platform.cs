@@ -49,19 +49,6 @@ namespace Cirrious.MvvmCross.Droid.Platform
     /// </summary>
     public class MvxAndroidResourceLoader : IMvxResourceLoader
     {
-        public bool ResourceExists(string resourcePath)
-        {
-            try
-            {
-                Application.Context.Assets.Open(resourcePath).Dispose();
-                return true;
-            }
-            catch (IOException)
-            {
-                return false;
-            }
-        }
-
         public string GetTextResource(string resourcePath)
         {
             using (var reader = new StreamReader(Application.Context.Assets.Open(resourcePath)))

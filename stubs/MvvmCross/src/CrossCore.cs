@@ -30,12 +30,6 @@ namespace Cirrious.CrossCore
             return found;
         }
 
-        public static bool CanResolve<T>() where T : class
-        {
-            object ignored;
-            return MvxSimpleIoCContainer.Instance.TryResolve(typeof(T), out ignored);
-        }
-
         /// <summary>
         /// Every resolve constructs a new TType, its constructor parameters resolved in turn.
         /// </summary>
@@ -80,19 +74,9 @@ namespace Cirrious.CrossCore
             return constructor.Invoke(arguments);
         }
 
-        public static void Trace(string message, params object[] args)
-        {
-            MvxTrace.Trace(MvxTraceLevel.Diagnostic, message, args);
-        }
-
         public static void Warning(string message, params object[] args)
         {
             MvxTrace.Trace(MvxTraceLevel.Warning, message, args);
-        }
-
-        public static void Error(string message, params object[] args)
-        {
-            MvxTrace.Trace(MvxTraceLevel.Error, message, args);
         }
     }
 }
@@ -251,7 +235,6 @@ namespace Cirrious.CrossCore.Platform
     {
         string SerializeObject(object toSerialise);
         T DeserializeObject<T>(string inputText);
-        object DeserializeObject(Type type, string inputText);
     }
 }
 

@@ -311,11 +311,6 @@ namespace Cirrious.MvvmCross.Plugins.Json
         {
             return JsonConvert.DeserializeObject<T>(inputText);
         }
-
-        public object DeserializeObject(Type type, string inputText)
-        {
-            return JsonConvert.DeserializeObject(inputText, type);
-        }
     }
 
     public class PluginLoader : IMvxPluginLoader
@@ -331,7 +326,6 @@ namespace Cirrious.MvvmCross.Plugins.ResourceLoader
 {
     public interface IMvxResourceLoader
     {
-        bool ResourceExists(string resourcePath);
         string GetTextResource(string resourcePath);
     }
 
@@ -351,7 +345,6 @@ namespace Cirrious.MvvmCross.Plugins.JsonLocalisation
     public interface IMvxTextProviderBuilder
     {
         IMvxTextProvider TextProvider { get; }
-        void LoadResources(string whichLocalisationFolder);
     }
 
     /// <summary>

@@ -127,9 +127,7 @@ namespace Cirrious.MvvmCross.ViewModels
 
     public interface IMvxCommand : ICommand
     {
-        void RaiseCanExecuteChanged();
         void Execute();
-        bool CanExecute();
     }
 
     public class MvxCommand : MvxCommand<object>
@@ -158,11 +156,6 @@ namespace Cirrious.MvvmCross.ViewModels
             return canExecute == null || canExecute((T)parameter);
         }
 
-        public bool CanExecute()
-        {
-            return CanExecute(null);
-        }
-
         public void Execute(object parameter)
         {
             if (CanExecute(parameter))
@@ -174,15 +167,6 @@ namespace Cirrious.MvvmCross.ViewModels
         public void Execute()
         {
             Execute(null);
-        }
-
-        public void RaiseCanExecuteChanged()
-        {
-            var handler = CanExecuteChanged;
-            if (handler != null)
-            {
-                handler(this, EventArgs.Empty);
-            }
         }
     }
 
@@ -227,7 +211,6 @@ namespace Cirrious.MvvmCross.Localization
     public interface IMvxLanguageBinder
     {
         string GetText(string text);
-        string GetText(string text, params object[] formatArgs);
     }
 
     /// <summary>
@@ -247,11 +230,6 @@ namespace Cirrious.MvvmCross.Localization
         public string GetText(string text)
         {
             return Mvx.Resolve<IMvxTextProvider>().GetText(namespaceName, typeName, text);
-        }
-
-        public string GetText(string text, params object[] formatArgs)
-        {
-            return string.Format(GetText(text), formatArgs);
         }
     }
 }
