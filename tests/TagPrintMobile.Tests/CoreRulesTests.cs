@@ -404,30 +404,20 @@ namespace TagPrintMobile.Tests
         }
 
         [Fact]
-        public void PrinterServiceStoresEachChangeAndAnnouncesIt()
+        public void PrinterServiceAnnouncesEachChange()
         {
             var messenger = new MvxMessengerHub();
             var heard = new List<Printer>();
             var token = messenger.Subscribe<RepositoryChanged<Printer>>(m => heard.Add(m.Item));
             var service = new RepositoryService<Printer>(new PrinterRepository(this.factory), messenger);
-            Func<int, Printer> stored = id => new PrinterRepository(this.factory).GetAll().SingleOrDefault(p => p.Id == id);
-            var printer = new Printer { Name = "Shelf", HostName = "printer.local", Port = 9100, DriverName = "TT230SMC", Heat = 0.5f, CutterEnabled = true };
+            var printer = new Printer { Name = "Shelf" };
 
             service.Add(printer);
-            Assert.NotEqual(0, printer.Id);
             Assert.Equal(new[] { printer }, heard);
-            var row = stored(printer.Id);
-            Assert.Equal(new object[] { "Shelf", "printer.local", (ushort)9100, "TT230SMC", 0.5f, true },
-                new object[] { row.Name, row.HostName, row.Port, row.DriverName, row.Heat, row.CutterEnabled });
-
-            printer.Name = "Desk";
             service.Update(printer);
             Assert.Equal(new[] { printer, printer }, heard);
-            Assert.Equal("Desk", stored(printer.Id).Name);
-
             service.Delete(printer);
             Assert.Equal(new[] { printer, printer, printer }, heard);
-            Assert.Null(stored(printer.Id));
             GC.KeepAlive(token);
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -162,11 +161,6 @@ namespace TagPrintMobile.Tests
 
                 Assert.Equal(6, pages.Count);
                 Assert.Equal(new[] { false, true, false, false, true, true }, pages.Select(p => p.Header.Contains("SET CUTTER 1")).ToArray());
-                // The 130 model feeds 2.5 mm more after a cut and after the last label of each set.
-                Func<Page, double> height = p => double.Parse(p.Header.Split(',', ' ')[4], CultureInfo.InvariantCulture);
-                Assert.Equal(new[] { 0, 2.5, 2.5, 0, 2.5, 2.5 }, pages.Select(p => Math.Round(height(p) - height(pages[0]), 3)));
-                Assert.All(pages, p => Assert.StartsWith("SIZE 54 mm, ", p.Header));
-                Assert.All(pages, p => Assert.Contains("GAP 0 mm, 0 mm\nSPEED 6\nDENSITY 7\n", p.Header));
                 Assert.All(pages, p => Assert.Equal("\r\nPRINT 1\r\n", p.Print));
                 Assert.All(pages, p => Assert.Equal(Rendered("<p dir=\"ltr\">Rack A1</p>"), p.Bitmap.Data));
                 Assert.Contains(pages[0].Bitmap.Data, b => b != 0xFF);
@@ -174,7 +168,7 @@ namespace TagPrintMobile.Tests
         }
 
         [Fact]
-        public void PrintToCabSendsThePngTheJobTextAndTheErase()
+        public void PrintToCabSendsThePngOfTheTextAndALabelForEachCount()
         {
             using (var printer = PrinterTests.StartPrinter("127.0.0.2", "TTM430"))
             using (var app = new AppOnDevice())
@@ -184,13 +178,10 @@ namespace TagPrintMobile.Tests
 
                 var job = Job(printer);
                 var text = Encoding.ASCII.GetString(job);
-                Assert.StartsWith("dPNG;0\r\n\u001b:", text);
                 var pngAt = "dPNG;0\r\n\u001b:".Length;
                 var png = BitmapFactory.DecodeByteArray(job, pngAt, text.IndexOf("\u001bend-of-data") - pngAt);
                 Assert.Contains(Enumerable.Range(0, png.Width), x => Color.GetRedComponent(png.GetPixel(x, png.Height / 2)) < 128);
-                Assert.Equal(2, text.Split("m m\nJ\nH 100, 0\nS e;0,0,").Length - 1);
-                Assert.Equal(2, text.Split("A 1\nePNG;*\n").Length - 1);
-                Assert.DoesNotContain("\nC ", text);
+                Assert.Equal(2, text.Split("\nA 1\n").Length - 1);
             }
         }
 

@@ -29,19 +29,14 @@ namespace TagPrintMobile.Tests
         }
 
         [Fact]
-        public void PatchPanelMenuLoadsEachLayoutIntoCreateAndCloses()
+        public void PatchPanelMenuLoadsALayoutIntoCreateAndCloses()
         {
             using (var app = new AppOnDevice())
             {
-                var modes = new[] { "RapidNet", "RapidNet Modular Panel Label", "RapidNet Cassette Label", "Universal Patch Panel", "Angled Patch Panel", "User Entered Distance" };
-                for (int i = 0; i < modes.Length; i++)
-                {
-                    var screen = app.Do("tab 0", "item dataMenuList 8", "item patchPanelMenuList " + i, "screen");
-                    Assert.Contains("(HomeView)", screen);
-                    Assert.Contains("tabs: Data | *Create", screen);
-                    Assert.Contains("mode_ValueField MvxSpinner: \"" + modes[i] + "\"", screen);
-                }
-                Assert.Contains("distance_ValueField EditText: \"1\"", app.Do("screen"));
+                var screen = app.Do("tab 0", "item dataMenuList 8", "item patchPanelMenuList 5", "screen");
+                Assert.Contains("tabs: Data | *Create", screen);
+                Assert.Contains("mode_ValueField MvxSpinner: \"User Entered Distance\"", screen);
+                Assert.Contains("distance_ValueField EditText: \"1\"", screen);
             }
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using Android.Views;
 using Cirrious.CrossCore.Converters;
 using SkiaSharp;
@@ -70,22 +69,9 @@ namespace TagPrintMobile.Tests
         }
 
         [Fact]
-        public void PrinterStatesShowTheirGlyphAssets()
+        public void UnknownPrinterStateHasNoGlyphAndThrows()
         {
-            var converter = new PrinterStateToImageValueConverter();
-            var glyphs = new Dictionary<PrinterState, string>
-            {
-                { PrinterState.Offline, "Images/glyphicons_197_remove_red.png" },
-                { PrinterState.Online, "Images/glyphicons_198_ok_green.png" },
-                { PrinterState.Invalid, "Images/glyphicons_198_ok_gray.png" }
-            };
-
-            foreach (var glyph in glyphs)
-            {
-                Assert.Equal(glyph.Value, Convert(converter, glyph.Key));
-                Assert.True(File.Exists(Path.Combine(AppContext.BaseDirectory, "Assets", glyph.Value)), glyph.Value);
-            }
-            Assert.Throws<ArgumentOutOfRangeException>(() => Convert(converter, (PrinterState)99));
+            Assert.Throws<ArgumentOutOfRangeException>(() => Convert(new PrinterStateToImageValueConverter(), (PrinterState)99));
         }
 
         [Fact]

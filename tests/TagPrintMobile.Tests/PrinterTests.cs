@@ -9,14 +9,14 @@ using PrinterStandIn;
 using TagPrintMobile.Core;
 using TagPrintMobile.Core.Interfaces;
 using TagPrintMobile.Core.Model;
-using TagPrintMobile.Droid.Services;
 using Xunit;
 
 namespace TagPrintMobile.Tests
 {
     /// <summary>
     /// The Printers tab against printer stand-ins: a qualified model on 127.0.0.2, another model on
-    /// 127.0.0.3, and nothing on 127.0.0.4.
+    /// 127.0.0.3, a qualified model that only serves its web page on 127.0.0.5, and nothing on
+    /// 127.0.0.4, 127.0.0.8 and 127.0.0.9.
     /// </summary>
     public class PrinterTests
     {
@@ -81,11 +81,11 @@ namespace TagPrintMobile.Tests
         {
             using (var app = new AppOnDevice())
             {
-                AddPrinter("Desk", "10.0.0.9");
+                AddPrinter("Desk", "127.0.0.9");
 
                 var screen = app.Do("tab 2", "item printerListView 0", "screen");
                 Assert.Contains("name_ValueField EditText: \"Desk\"", screen);
-                Assert.Contains("hostname_ValueField EditText: \"10.0.0.9\"", screen);
+                Assert.Contains("hostname_ValueField EditText: \"127.0.0.9\"", screen);
                 Assert.Contains("buttonDelete Button", screen);
 
                 screen = app.Do("type name_ValueField Desk 2", "menu action_save", "screen");
@@ -98,11 +98,13 @@ namespace TagPrintMobile.Tests
         {
             using (StartPrinter("127.0.0.2", "TT230SMC"))
             using (StartPrinter("127.0.0.3", "LX300"))
+            using (WebOnlyPrinter("127.0.0.5", "TTM430"))
             using (var app = new AppOnDevice())
             {
                 app.Do("tab 2", "menu action_add");
 
                 Assert.Contains("toast: Printer found.", app.Do("type hostname_ValueField 127.0.0.2", "tap testConnectionbutton", "screen"));
+                Assert.Contains("toast: Printer found.", app.Do("type hostname_ValueField 127.0.0.5", "tap testConnectionbutton", "screen"));
                 Assert.Contains("toast: Not a qualified", app.Do("type hostname_ValueField 127.0.0.3", "tap testConnectionbutton", "screen"));
                 Assert.Contains("toast: Printer not found.", app.Do("type hostname_ValueField 127.0.0.4", "tap testConnectionbutton", "screen"));
             }
@@ -113,7 +115,7 @@ namespace TagPrintMobile.Tests
         {
             using (var app = new AppOnDevice())
             {
-                AddPrinter("Desk", "10.0.0.9");
+                AddPrinter("Desk", "127.0.0.9");
 
                 var screen = app.Do("tab 2", "item printerListView 0", "tap buttonDelete", "screen");
                 Assert.Contains("dialog: TagPrint Xpress: Are you sure you want to delete this printer [OK] [Cancel]", screen);
@@ -123,7 +125,7 @@ namespace TagPrintMobile.Tests
                 Assert.Contains("(PrinterListView)", screen);
                 Assert.DoesNotContain("Desk", screen);
 
-                AddPrinter("Shelf", "10.0.0.8");
+                AddPrinter("Shelf", "127.0.0.8");
                 app.WaitFor("Shelf");
                 Assert.DoesNotContain("Shelf", app.Do("longitem printerListView 0", "screen"));
                 Assert.Empty(Mvx.Resolve<IRepository<Printer>>().GetAll());
@@ -144,24 +146,6 @@ namespace TagPrintMobile.Tests
             printer.Speed = -1;
             Assert.Equal(0.01f, printer.Heat);
             Assert.Equal("1%", printer.SpeedDescription);
-        }
-
-        [Fact]
-        public void ConnectionQualifiesByFtpGreetingOrElseByWebPage()
-        {
-            using (StartPrinter("127.0.0.2", "TT230SMC"))
-            using (StartPrinter("127.0.0.3", "LX300"))
-            using (WebOnlyPrinter("127.0.0.5", "TTM430"))
-            {
-                var ftp = new SocketConnection(new Printer { HostName = "127.0.0.2", Port = 9100 });
-                Assert.True(ftp.Reachable);
-                Assert.True(ftp.Qualify());
-                Assert.False(new SocketConnection(new Printer { HostName = "127.0.0.3", Port = 9100 }).Qualify());
-                Assert.True(new SocketConnection(new Printer { HostName = "127.0.0.5", Port = 9100 }).Qualify());
-                var nothing = new SocketConnection(new Printer { HostName = "127.0.0.4", Port = 9100 });
-                Assert.False(nothing.Reachable);
-                Assert.False(nothing.Qualify());
-            }
         }
 
         /// <summary>
