@@ -58,11 +58,6 @@ namespace Android.Widget
 
         public class EditorActionEventArgs : EventArgs
         {
-            public EditorActionEventArgs(ImeAction actionId)
-            {
-                ActionId = actionId;
-            }
-
             public ImeAction ActionId { get; private set; }
 
             public bool Handled { get; set; }
