@@ -177,8 +177,8 @@ namespace TagPrintMobile.Tests
         }
 
         /// <summary>
-        /// Prints one page with a text across the label, and returns what the connection was sent:
-        /// strings as strings, bytes as bytes.
+        /// Prints one page with a text across the label on a phone whose locale writes decimal
+        /// commas, and returns what the connection was sent: strings as strings, bytes as bytes.
         /// </summary>
         private List<object> PrintPage(string driverName, Printer settings, Label label, PrintOptions options)
         {
@@ -195,11 +195,20 @@ namespace TagPrintMobile.Tests
             options.XOffset = printer.XOffset;
             options.YOffset = printer.YOffset;
 
-            printer.BeginPrinting();
-            printer.BeginPage(options, template);
-            printer.DrawString("AB12", Alignment.Center, "Helvetica", 12, new Point(0, 0), template.LabelData.LabelSize, false, false);
-            printer.EndPage(options);
-            printer.EndPrinting();
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
+            try
+            {
+                printer.BeginPrinting();
+                printer.BeginPage(options, template);
+                printer.DrawString("AB12", Alignment.Center, "Helvetica", 12, new Point(0, 0), template.LabelData.LabelSize, false, false);
+                printer.EndPage(options);
+                printer.EndPrinting();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
             return this.connection.Sent;
         }
 
@@ -329,6 +338,13 @@ namespace TagPrintMobile.Tests
             AssertLine(sent[1], "S l1;", 0, 0, 25.4, 25.4, 104);
             AssertLine(sent[1], "C ", 3);
             AssertLine(sent[1], "A ", 3);
+
+            // At 203 dpi the 2 inch page is 406 dots, 51 bytes a row: x is 104 / 2 less 204 dots
+            // (25.525 mm) = 26.475.
+            Mvx.Resolve<IRepository<Driver>>().Add(new Driver { Name = "CAB203", OEM = PrinterManufacturer.CAB, PrintWidth = 104, Dpi = 203 });
+            sent = PrintPage("CAB203", new Printer(), DieCut(), new PrintOptions { Count = 1 });
+
+            AssertLine(sent[1], "I ", 26.475, 0, 0, 0);
         }
 
         [Fact]

@@ -8,6 +8,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 using TagPrintMobile.Core.Interfaces;
@@ -90,7 +91,7 @@ namespace TagPrintMobile.Core.Printing
             var pageSize = BuildPageSize(options);
             // The horizontal origin starts from half the print width minus a term derived from the
             // bitmap width, then adds the driver, label-margin and printer offsets.
-            var xRemainder = (Driver.PrintWidth / 2 - ((Bitmap.Width / 2d) * 8) / 300 * 25.4);
+            var xRemainder = (Driver.PrintWidth / 2 - ((Bitmap.Width / 2d) * 8) / Driver.Dpi * 25.4);
             var x = xRemainder + (Driver.XOffset / 1000);
             x = x + labelMarginLeft;
             x = x + printerXOffset;
@@ -109,8 +110,8 @@ namespace TagPrintMobile.Core.Printing
             }
             // Label length is the page height, the next value adds the gap to it, and the last is
             // the print width.
-            commands.AppendLine(String.Format("S {0};0,0,{1},{2},{3}", media, pageSize.Height, pageSize.Height + gap, pageSize.Width));
-            commands.AppendLine(String.Format("I {0},{1},0;0", x, y));
+            commands.AppendLine(String.Format(CultureInfo.InvariantCulture, "S {0};0,0,{1},{2},{3}", media, pageSize.Height, pageSize.Height + gap, pageSize.Width));
+            commands.AppendLine(String.Format(CultureInfo.InvariantCulture, "I {0},{1},0;0", x, y));
             if (options.Cut) {
                // The cut command takes the copy count as its argument too.
                var cutMod = options.Count;

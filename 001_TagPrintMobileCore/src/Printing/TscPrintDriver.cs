@@ -8,6 +8,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using TagPrintMobile.Core.Interfaces;
 using TagPrintMobile.Core.Model;
@@ -113,8 +114,8 @@ namespace TagPrintMobile.Core.Printing
 
             Size pageSize = BuildPageSize(options);
 
-            content.AppendLine(string.Format("SIZE {0} mm, {1} mm", pageSize.Width, pageSize.Height));
-            content.AppendLine(string.Format("GAP {0} mm, {1} mm", gap, gapOffset));
+            content.AppendLine(string.Format(CultureInfo.InvariantCulture, "SIZE {0} mm, {1} mm", pageSize.Width, pageSize.Height));
+            content.AppendLine(string.Format(CultureInfo.InvariantCulture, "GAP {0} mm, {1} mm", gap, gapOffset));
             content.AppendLine(string.Format("SPEED {0}", speed));
             content.AppendLine(string.Format("DENSITY {0}", heat));
             content.AppendLine("SET RIBBON ON");
