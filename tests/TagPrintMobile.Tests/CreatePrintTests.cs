@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -238,7 +239,7 @@ namespace TagPrintMobile.Tests
         {
             using (var app = new AppOnDevice())
             {
-                Assert.Contains("toast: Unable to retrieve printer settings from the database.", app.Do("tab 1", "menu action_print", "screen"));
+                Assert.Contains("toast: Unable to retrieve printer settings from the database.", app.Do("tab 1", "type editText Rack A1", "menu action_print", "screen"));
 
                 var printer = PrinterTests.StartPrinter("127.0.0.2", "TT230SMC");
                 AddPrinter("TT230SMC");
@@ -297,15 +298,20 @@ namespace TagPrintMobile.Tests
             {
                 AddPrinter("TT230SMC");
                 app.Do("tab 1", "select printer_ValueField 0", "select font_ValueField 2", "tap debugBox_BoolField");
-                File.WriteAllText(Path.Combine(app.Personal, "Settings", "partial.json"), "{\"Printer\":\"\",\"Text\":\"Partial\",\"PrintCount\":\"5\"}");
+                File.WriteAllText(Path.Combine(app.Personal, "Settings", "partial.json"), "{\"Printer\":\"\",\"Text\":\"Partial\",\"PrintCount\":\"5\",\"BannerWidth\":\"0.625\"}");
 
+                // The settings files write decimal points, whatever the phone's locale.
+                var culture = CultureInfo.CurrentCulture;
+                CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
                 Mvx.Resolve<Cirrious.MvvmCross.Plugins.Messenger.IMvxMessenger>().Publish(new Core.Messages.LoadSettingsFileMessage(this, "Settings/partial.json"));
+                CultureInfo.CurrentCulture = culture;
                 var banner = ((Droid.Views.HomeView)app.Device.TopActivity).HomeViewModel.BannerViewModel;
                 Assert.Equal("Arial", banner.Font);
                 Assert.False(banner.UseDebugBox);
                 Assert.Equal("Shelf", banner.Printer);
                 Assert.Equal(5, banner.PrintCount);
                 Assert.Equal("Partial", banner.Text);
+                Assert.Equal(0.625f, banner.BannerWidth);
             }
         }
     }

@@ -2,6 +2,7 @@ namespace TagPrintMobile.Core.ViewModels
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Linq;
     using System.Text.RegularExpressions;
 
@@ -779,8 +780,8 @@ namespace TagPrintMobile.Core.ViewModels
                                                       { "CutAtEnd", CutAtEnd.ToString() },
                                                       { "InversePrint", InversePrint.ToString() },
                                                       { "Mode", BannerMode.ToString() },
-                                                      { "BannerWidth", BannerWidth.ToString() },
-                                                      { "BannerGap", BannerGap.ToString() },
+                                                      { "BannerWidth", BannerWidth.ToString(CultureInfo.InvariantCulture) },
+                                                      { "BannerGap", BannerGap.ToString(CultureInfo.InvariantCulture) },
                                                       { "IsSequence", IsSequence.ToString() },
                                                       { "SequencePrefix", SequencePrefix },
                                                       { "SequenceSuffix", SequenceSuffix },
@@ -865,8 +866,8 @@ namespace TagPrintMobile.Core.ViewModels
             cutAtEnd = s.TryGetValue("CutAtEnd", out value) ? bool.Parse(value) : cutAtEnd;
             inversePrint = s.TryGetValue("InversePrint", out value) ? bool.Parse(value) : inversePrint;
             bannermode = s.TryGetValue("Mode", out value) ? (ContinuousMode) Enum.Parse(typeof (ContinuousMode), value, true) : bannermode;
-            bannerwidth = s.TryGetValue("BannerWidth", out value) ? float.Parse(value) : bannerwidth;
-            bannerGap = s.TryGetValue("BannerGap", out value) ? float.Parse(value) : bannerGap;
+            bannerwidth = s.TryGetValue("BannerWidth", out value) ? float.Parse(value, CultureInfo.InvariantCulture) : bannerwidth;
+            bannerGap = s.TryGetValue("BannerGap", out value) ? float.Parse(value, CultureInfo.InvariantCulture) : bannerGap;
             isSequence = s.TryGetValue("IsSequence", out value) ? bool.Parse(value) : isSequence;
             sequenceReverse = s.TryGetValue("SequenceReverse", out value) ? bool.Parse(value) : sequenceReverse;
             sequencePrefix = s.TryGetValue("SequencePrefix", out value) ? value : sequencePrefix;
@@ -927,9 +928,8 @@ namespace TagPrintMobile.Core.ViewModels
         private void DoPrint()
         {
 
-            // SequenceValue defaults to "1", so an empty Text still passes this check once a
-            // sequence value is loaded.
-            if (String.IsNullOrEmpty(Text) && String.IsNullOrEmpty(SequenceValue))
+            // SequenceValue defaults to "1", so it counts only for a sequence banner.
+            if (String.IsNullOrEmpty(Text) && (!isSequence || String.IsNullOrEmpty(SequenceValue)))
             {
                 Reporter.ReportError("Nothing to print.");
                 return;
@@ -940,6 +940,12 @@ namespace TagPrintMobile.Core.ViewModels
             {
                 // This assigns through the property, so the corrected count is also saved.
                 PrintCount = 1;
+            }
+
+            // set cut every to 1 if user entered a bogus number for cutting each
+            if (cutEach && cutEvery <= 0)
+            {
+                CutEvery = 1;
             }
 
             // find material information based on the printer string selected
@@ -1099,6 +1105,8 @@ namespace TagPrintMobile.Core.ViewModels
                 return;
             }
 
+            // set once the job has begun, so that a failure midway still ends it
+            bool jobBegun = false;
             try
             {
                 // calculate effective print width + margins based on mode
@@ -1119,9 +1127,12 @@ namespace TagPrintMobile.Core.ViewModels
                                     : Size.CreateEmpty();
                 LabelSheet sheet = label.SheetData;
                 int x = 0;
+                // read once, so that a count changed while printing cannot outrun the sequence list
+                int count = PrintCount;
 
                 // start print job
                 printer.BeginPrinting();
+                jobBegun = true;
 
                 // compute sequence list
                 if (textContainsSequence)
@@ -1133,7 +1144,7 @@ namespace TagPrintMobile.Core.ViewModels
                     sequencer.Reset();
                     // The sequencer advances PrintCount times. Its value afterwards is written
                     // back as the next start value.
-                    for (int i = 1; i <= PrintCount; i++)
+                    for (int i = 1; i <= count; i++)
                     {
                         sequenceList.Add(sequencer.Value);
                         sequencer.Next();
@@ -1170,9 +1181,9 @@ namespace TagPrintMobile.Core.ViewModels
                 // Print each label
                 for (int j = 1; j <= printSets; j++)
                 {
-                    for (int i = 1; i <= PrintCount; i++)
+                    for (int i = 1; i <= count; i++)
                     {
-                        // The index i-1 requires sequenceList to hold at least PrintCount entries.
+                        // The index i-1 requires sequenceList to hold at least count entries.
                         // The list was filled with exactly that many above.
                         string text = textContainsSequence ? InsertSequence(Text, sequenceList[i-1]) : Text;
 
@@ -1191,14 +1202,14 @@ namespace TagPrintMobile.Core.ViewModels
                             }
 
                             // The final cut happens only on the last label of the last set.
-                            if (i == PrintCount && j == printSets && CutAtEnd)
+                            if (i == count && j == printSets && CutAtEnd)
                             {
                                 options.Cut = true;
                             }
                         }
 
                         // The last label of each set gets the printer's finishing feed.
-                        options.IsLast = i == PrintCount;
+                        options.IsLast = i == count;
 
                         // compute text origin width
                         double offsetX = x*(labelWidth + label.SheetData.ColumnGap);
@@ -1231,6 +1242,7 @@ namespace TagPrintMobile.Core.ViewModels
                 }
 
                 // end the printing job
+                jobBegun = false;
                 printer.EndPrinting();
 
                 // update sequence value
@@ -1245,6 +1257,17 @@ namespace TagPrintMobile.Core.ViewModels
             {
                 Trace.Error("Exception during printing: {0}", ex);
                 Reporter.ReportError("Unable to Print the Banner");
+                try
+                {
+                    if (jobBegun)
+                    {
+                        printer.EndPrinting();
+                    }
+                }
+                catch (Exception endException)
+                {
+                    Trace.Error("Exception ending the print job: {0}", endException);
+                }
             }
 
             // done printing
