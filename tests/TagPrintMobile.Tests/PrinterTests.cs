@@ -1,7 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading.Tasks;
 using Cirrious.CrossCore;
@@ -49,7 +51,25 @@ namespace TagPrintMobile.Tests
 
                 Assert.Contains("glyphicons_197_remove_red.png | \"Gone\"", screen);
                 Assert.DoesNotContain("emptyPrinterListMessage", app.Do("tab 0", "tab 2", "screen"));
+
+                // Once the app is left, no check keeps the list alive.
+                var list = ListOf(app);
+                app.Do("back");
+                var watch = Stopwatch.StartNew();
+                while (list.IsAlive && watch.ElapsedMilliseconds < 5000)
+                {
+                    app.Do("wait 50");
+                    GC.Collect();
+                    GC.WaitForPendingFinalizers();
+                }
+                Assert.False(list.IsAlive);
             }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static WeakReference ListOf(AppOnDevice app)
+        {
+            return new WeakReference(((Droid.Views.HomeView)app.Device.TopActivity).HomeViewModel.PrinterListViewModel);
         }
 
         [Fact]

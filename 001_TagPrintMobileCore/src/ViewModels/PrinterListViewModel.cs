@@ -20,6 +20,7 @@ namespace TagPrintMobile.Core.ViewModels
         private readonly IConnectionProvider factory;
         private readonly System.Threading.Timer timer;
         private readonly MvxSubscriptionToken token;
+        private readonly object lockObject = new object();
         private List<Printer> printers;
 
         public PrinterListViewModel(IRepositoryService<Printer> repository, 
@@ -66,18 +67,38 @@ namespace TagPrintMobile.Core.ViewModels
         }
 
         /// <summary>
-        /// Runs on a thread-pool thread and writes to the printer objects from there. Qualify is
-        /// called only for reachable printers, so an unreachable one keeps its old Qualified value.
+        /// Stops the checks while the list is not shown.
+        /// </summary>
+        public void PauseChecks()
+        {
+            timer.Change(System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
+        }
+
+        /// <summary>
+        /// Starts the checks again at once when the list is shown.
+        /// </summary>
+        public void ResumeChecks()
+        {
+            timer.Change(TimeSpan.Zero, ConnectionTimeSpan);
+        }
+
+        /// <summary>
+        /// Runs on a thread-pool thread and writes to the printer objects from there, one check at
+        /// a time. Qualify is called only for reachable printers, so an unreachable one keeps its
+        /// old Qualified value.
         /// </summary>
         private void OnTimer(object state)
         {
-            foreach (var p in Printers)
+            lock (lockObject)
             {
-                var conn = factory.GetConnection(p);
-                p.Reachable = conn.Reachable;
-                if (p.Reachable)
+                foreach (var p in Printers)
                 {
-                    p.Qualified = conn.Qualify();
+                    var conn = factory.GetConnection(p);
+                    p.Reachable = conn.Reachable;
+                    if (p.Reachable)
+                    {
+                        p.Qualified = conn.Qualify();
+                    }
                 }
             }
         }

@@ -32,7 +32,14 @@ namespace TagPrintMobile.Droid.Views
             // The empty message is rechecked on every resume, so it reflects printers added or
             // deleted on the detail screen.
             UpdateEmptyListMessage();
+            ViewModel.ResumeChecks();
             base.OnResume();
+        }
+
+        protected override void OnPause()
+        {
+            ViewModel.PauseChecks();
+            base.OnPause();
         }
 
         public override bool OnOptionsItemSelected(IMenuItem item)
