@@ -17,8 +17,8 @@ namespace TagPrintMobile.Tests
 {
     /// <summary>
     /// The Printers tab against printer stand-ins: a qualified model on 127.0.0.2, another model on
-    /// 127.0.0.3, a qualified model that only serves its web page on 127.0.0.5, and nothing on
-    /// 127.0.0.4, 127.0.0.8 and 127.0.0.9.
+    /// 127.0.0.3, a qualified model that only serves its web page on 127.0.0.5 (and on 127.0.0.6,
+    /// with a silent FTP port), and nothing on 127.0.0.4, 127.0.0.8 and 127.0.0.9.
     /// </summary>
     public class PrinterTests
     {
@@ -127,6 +127,13 @@ namespace TagPrintMobile.Tests
                 Assert.Contains("toast: Printer found.", app.Do("type hostname_ValueField 127.0.0.5", "tap testConnectionbutton", "screen"));
                 Assert.Contains("toast: Not a qualified", app.Do("type hostname_ValueField 127.0.0.3", "tap testConnectionbutton", "screen"));
                 Assert.Contains("toast: Printer not found.", app.Do("type hostname_ValueField 127.0.0.4", "tap testConnectionbutton", "screen"));
+
+                using (WebOnlyPrinter("127.0.0.6", "TTM430", true))
+                {
+                    var tap = Task.Run(() => app.Do("type hostname_ValueField 127.0.0.6", "tap testConnectionbutton", "screen"));
+                    Assert.True(tap.Wait(5000), "Test Connection still waits for an FTP greeting");
+                    Assert.Contains("toast: Printer found.", tap.Result);
+                }
             }
         }
 
@@ -169,14 +176,37 @@ namespace TagPrintMobile.Tests
         }
 
         /// <summary>
-        /// A printer without FTP: its job port takes connections and its web page names the model.
+        /// A printer without FTP, or whose FTP port greets with nothing and hangs up after 10 s: its
+        /// job port takes connections and its web page names the model.
         /// </summary>
-        private static IDisposable WebOnlyPrinter(string address, string model)
+        private static IDisposable WebOnlyPrinter(string address, string model, bool silentFtp = false)
         {
             var job = new TcpListener(IPAddress.Parse(address), 9100);
             var web = new TcpListener(IPAddress.Parse(address), 80);
+            var ftp = new TcpListener(IPAddress.Parse(address), 21);
             job.Start();
             web.Start();
+            if (silentFtp)
+            {
+                ftp.Start();
+                Task.Run(() =>
+                {
+                    while (true)
+                    {
+                        using (var client = ftp.AcceptTcpClient())
+                        {
+                            client.ReceiveTimeout = 10000;
+                            try
+                            {
+                                client.GetStream().Read(new byte[1], 0, 1);
+                            }
+                            catch (IOException)
+                            {
+                            }
+                        }
+                    }
+                });
+            }
             Task.Run(() =>
             {
                 while (true)
@@ -198,7 +228,7 @@ namespace TagPrintMobile.Tests
                     }
                 }
             });
-            return new Listeners(job, web);
+            return new Listeners(job, web, ftp);
         }
 
         private sealed class Listeners : IDisposable

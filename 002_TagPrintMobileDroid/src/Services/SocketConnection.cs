@@ -97,10 +97,11 @@ namespace TagPrintMobile.Droid.Services
             }
             try
             {
-                var http = new WebClient();
-                var resp = http.DownloadString("http://" + this.host);
-                http.Dispose();
-                return resp;
+                using (var http = new WebClient())
+                {
+                    var resp = http.DownloadString("http://" + this.host);
+                    return resp;
+                }
             }
             catch (Exception)
             {
@@ -121,16 +122,17 @@ namespace TagPrintMobile.Droid.Services
             try
             {
                 // Reads only the first read of the banner, up to 256 bytes; a longer or split
-                // banner is truncated.
-                var client = new TcpClient(this.host, 21);
+                // banner is truncated, and a host that sends none times out.
+                using (var client = new TcpClient(this.host, 21))
+                {
+                    client.ReceiveTimeout = ConnectionTimeout;
 
-                var stream = client.GetStream();
-                var data = new byte[256];
-                var bytes = stream.Read(data, 0, data.Length);
-                var text =  Encoding.ASCII.GetString(data, 0, bytes);
-
-                client.Close();
-                return text;
+                    var stream = client.GetStream();
+                    var data = new byte[256];
+                    var bytes = stream.Read(data, 0, data.Length);
+                    var text =  Encoding.ASCII.GetString(data, 0, bytes);
+                    return text;
+                }
             }
             catch (Exception)
             {
@@ -162,11 +164,12 @@ namespace TagPrintMobile.Droid.Services
                     this.writer = new StreamWriter(this.stream);
                 }
 
-                return this.socket.IsBound;
+                return success;
             }
             catch (Exception)
             {
                 Trace.Error("Unable to open socket to : {0}", this.host);
+                this.socket.Close();
             }
 
             return false;
@@ -187,6 +190,7 @@ namespace TagPrintMobile.Droid.Services
             catch (Exception e)
             {
                 Trace.Error(e.ToString());
+                throw;
             }
         }
 
