@@ -220,6 +220,12 @@ namespace TagPrintMobile.Tests
                 Assert.InRange(shorter.Width, 1, 299);
                 Assert.True(longer.Width > 2 * shorter.Width);
             }
+
+            // An empty text still makes a page, one dot long.
+            using (var empty = Page(new Size(0, 0), false, "", new Point(0, 0), new Size(0, 0)))
+            {
+                Assert.Equal(1, empty.Width);
+            }
         }
     }
 }

@@ -20,12 +20,13 @@ namespace TagPrintMobile.Droid.Helpers
 			try
 			{
 				var assets = Application.Context.Assets;
-				System.IO.Stream stream = assets.Open(name);
-				Bitmap bitmap = BitmapFactory.DecodeStream(stream);
-				var size = new Size(bitmap.Width, bitmap.Height);
-				stream.Close();
-				bitmap.Dispose();
-				return size;
+				using (System.IO.Stream stream = assets.Open(name))
+				{
+					Bitmap bitmap = BitmapFactory.DecodeStream(stream);
+					var size = new Size(bitmap.Width, bitmap.Height);
+					bitmap.Dispose();
+					return size;
+				}
 			}
 			catch (System.Exception)
 			{

@@ -91,6 +91,7 @@ namespace TagPrintMobile.Droid.Services
                 matrix.PostRotate(-90);
                 var bitmap = Bitmap.CreateBitmap(this.bitmap, 0, 0, this.bitmap.Width, this.bitmap.Height, matrix, true);
 
+                this.bitmap.Dispose();
                 this.bitmap = bitmap;
             }
 
@@ -124,9 +125,11 @@ namespace TagPrintMobile.Droid.Services
         public void DrawResourceImage(string name)
         {
             var assets = Android.App.Application.Context.Assets;
-            var stream = assets.Open(name);
-            var androidBitmap = BitmapFactory.DecodeStream(stream);
-            this.canvas.DrawBitmap(androidBitmap, 0.0f, 0.0f, null);
+            using (var stream = assets.Open(name))
+            using (var androidBitmap = BitmapFactory.DecodeStream(stream))
+            {
+                this.canvas.DrawBitmap(androidBitmap, 0.0f, 0.0f, null);
+            }
         }
 
         /// <summary>
@@ -148,6 +151,7 @@ namespace TagPrintMobile.Droid.Services
 
             var y = this.canvas.Height - (dotPoint.Y + bmp.Height);
             this.canvas.DrawBitmap(bmp, dotPoint.X, y, null);
+            bmp.Dispose();
         }
 
         /// <summary>
@@ -232,7 +236,8 @@ namespace TagPrintMobile.Droid.Services
             // The font is shrunk by the same factor used for autosized dimensions, so the text
             // fits the bitmap.
             textPaint.TextSize = textPaint.TextSize * adjust;
-            var bm = Bitmap.CreateBitmap((int)bestSize.Width, (int)bestSize.Height, Bitmap.Config.Rgb565);
+            // An empty autosized text still gets a bitmap of at least one dot each way.
+            var bm = Bitmap.CreateBitmap(Math.Max(1, (int)bestSize.Width), Math.Max(1, (int)bestSize.Height), Bitmap.Config.Rgb565);
             var canvas = new Canvas(bm);
 
             // Finished scaling -- draw the test!
@@ -393,6 +398,7 @@ namespace TagPrintMobile.Droid.Services
                 }
             }
 
+            bm.Dispose();
             return new TscBitmap(outWidth, height, bytelist.ToArray());
         }
 
