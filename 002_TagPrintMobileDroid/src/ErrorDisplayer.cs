@@ -4,6 +4,7 @@
  * must already be registered when this is created.
  */
 using Android.Content;
+using Android.Views;
 using Cirrious.CrossCore;
 using Cirrious.CrossCore.Droid.Platform;
 using Cirrious.MvvmCross.Binding.BindingContext;
@@ -30,10 +31,12 @@ namespace TagPrintMobile.Droid
         private void ShowError(string message)
         {
             // Inflates through the current top activity's binding context so MvvmCross bindings in
-            // the layout apply. This requires that activity to be an IMvxBindingContextOwner,
-            // otherwise the cast yields null.
+            // the layout apply. When no IMvxBindingContextOwner is on top, the cast yields null and
+            // the application context inflates it instead.
             var contexOwner = Mvx.Resolve<IMvxAndroidCurrentTopActivity>().Activity as IMvxBindingContextOwner;
-            var inflatedViewGroup = contexOwner.BindingInflate(Resource.Layout.ToastErrorLayout, null);
+            var inflatedViewGroup = contexOwner != null
+                ? contexOwner.BindingInflate(Resource.Layout.ToastErrorLayout, null)
+                : ((LayoutInflater)_applicationContext.GetSystemService(Context.LayoutInflaterService)).Inflate(Resource.Layout.ToastErrorLayout, null);
 
             var textView = inflatedViewGroup.FindViewById<Android.Widget.TextView>(Resource.Id.ErrorText);
             textView.Text = message;

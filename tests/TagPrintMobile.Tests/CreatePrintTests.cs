@@ -265,6 +265,11 @@ namespace TagPrintMobile.Tests
                 printShows("Bad format of sequence start value.");
                 printer.Dispose();
                 printShows("Printer is offline or not a qualified DrariLio printer.");
+
+                // An error that comes while another app is on top shows too.
+                app.Do("tab 4", "tap button5");
+                Mvx.Resolve<IErrorReporter>().ReportError("Unable to Print the Banner");
+                Assert.Contains("toast: Unable to Print the Banner", app.Do("screen"));
             }
         }
 
