@@ -22,8 +22,7 @@ namespace TagPrintMobile.Droid.Views
         protected BasePrintActivity()
         {
             messenger = Mvx.Resolve<IMvxMessenger>();
-            // Subscriptions are made in the constructor and released only in JavaFinalize, not in
-            // OnDestroy.
+            // Subscriptions are made in the constructor and released in OnDestroy.
             printStartToken = messenger.SubscribeOnMainThread<PrintJobStarted>(PrintStartedHandler);
             printEndToken = messenger.SubscribeOnMainThread<PrintJobEnded>(PrintEndHandler);
             showHideToken = messenger.SubscribeOnMainThread<ShowHideMessage>(ShowHide);
@@ -35,10 +34,15 @@ namespace TagPrintMobile.Droid.Views
         {
             // the binding context has to be cleared here or the app crashes
             if (BindingContext != null) BindingContext.ClearAllBindings();
+            base.JavaFinalize();
+        }
+
+        protected override void OnDestroy()
+        {
             messenger.Unsubscribe<PrintJobStarted>(printStartToken);
             messenger.Unsubscribe<PrintJobEnded>(printEndToken);
             messenger.Unsubscribe<ShowHideMessage>(showHideToken);
-            base.JavaFinalize();
+            base.OnDestroy();
         }
 
         private void PrintStartedHandler(PrintJobStarted msg)

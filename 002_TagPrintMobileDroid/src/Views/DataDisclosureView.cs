@@ -28,14 +28,12 @@ namespace TagPrintMobile.Droid.Views
         } 
 
       /// <summary>
-      /// Acts only as a launcher for the guide PDF: Finish is requested first so the screen does
-      /// not stay on the back stack once the viewer opens.
+      /// Acts only as a launcher for the guide PDF: it finishes once the viewer opens, so the
+      /// screen does not stay on the back stack, or once the alert that no viewer exists is closed.
       /// </summary>
       protected override void OnCreate(Android.OS.Bundle bundle)
         {
             base.OnCreate(bundle);            
-
-            this.Finish();
 
             try
             {
@@ -51,6 +49,7 @@ namespace TagPrintMobile.Droid.Views
                 intent.SetFlags(ActivityFlags.ClearTop);
 
                 StartActivity(intent);
+                this.Finish();
             }
             catch (ActivityNotFoundException)
             {
@@ -60,6 +59,7 @@ namespace TagPrintMobile.Droid.Views
                 builder1.SetPositiveButton("OK", delegate(object o, DialogClickEventArgs eventArgs)
                 {
                     builder1.Dispose();
+                    this.Finish();
                 });
 
                 builder1.Show();

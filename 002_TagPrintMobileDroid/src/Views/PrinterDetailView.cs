@@ -54,6 +54,12 @@ namespace TagPrintMobile.Droid.Views
             }
         }
 
+        protected override void OnDestroy()
+        {
+            ViewModel.ConfirmDeleteRequest.Raised -= ConfirmDeleteRequestOnRaised;
+            base.OnDestroy();
+        }
+
         public override bool OnCreateOptionsMenu(IMenu menu)
         {
             var inflater = new MenuInflater(this);
