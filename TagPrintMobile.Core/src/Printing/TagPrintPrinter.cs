@@ -68,7 +68,7 @@ namespace TagPrintMobile.Core.Printing
         {
             get 
             {
-                return printer.HorizontalOffset * 25400.0;
+                return printer.HorizontalOffset * UomHelper.OneInch;
             }
         }
 
@@ -76,7 +76,7 @@ namespace TagPrintMobile.Core.Printing
         {
             get 
             {
-                return printer.VerticalOffset * 25400.0;
+                return printer.VerticalOffset * UomHelper.OneInch;
             }
         }
 

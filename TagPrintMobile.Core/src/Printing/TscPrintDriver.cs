@@ -73,11 +73,11 @@ namespace TagPrintMobile.Core.Printing
 
             // Divides by 25400 to get inches, then multiplies by Dpi to get dots; 2540 at 203 dpi
             // gives 20 dots.
-            labelMarginTop = (int)Math.Floor((options.SheetData.MarginTop / 25400) * Driver.Dpi);
-            labelMarginLeft = (int)Math.Floor((options.SheetData.MarginLeft / 25400) * Driver.Dpi);
+            labelMarginTop = (int)Math.Floor((options.SheetData.MarginTop / UomHelper.OneInch) * Driver.Dpi);
+            labelMarginLeft = (int)Math.Floor((options.SheetData.MarginLeft / UomHelper.OneInch) * Driver.Dpi);
 
-            printerXOffset = (int)((options.XOffset / 25400) * Driver.Dpi);
-            printerYOffset = (int)((options.YOffset / 25400) * Driver.Dpi);
+            printerXOffset = (int)((options.XOffset / UomHelper.OneInch) * Driver.Dpi);
+            printerYOffset = (int)((options.YOffset / UomHelper.OneInch) * Driver.Dpi);
 
             // The PRINT line begins with CRLF because the raw bitmap bytes are sent with no line
             // end of their own.
@@ -159,7 +159,7 @@ namespace TagPrintMobile.Core.Printing
                     (Bitmap.Width * 8 / 2));
 
             // apply the printer offset
-            bitmapX += (int)((Driver.XOffset / 25400) * Driver.Dpi);
+            bitmapX += (int)((Driver.XOffset / UomHelper.OneInch) * Driver.Dpi);
 
             // apply label margin
             bitmapX += labelMarginLeft;
@@ -171,7 +171,7 @@ namespace TagPrintMobile.Core.Printing
             int bitmapY = (int)Math.Floor((margin / 2) / 25.4 * Driver.Dpi);
 
             // apply the printer offset
-            bitmapY += (int)((Driver.YOffset / 25400) * Driver.Dpi);
+            bitmapY += (int)((Driver.YOffset / UomHelper.OneInch) * Driver.Dpi);
 
             // apply label margin
             bitmapY += labelMarginTop;

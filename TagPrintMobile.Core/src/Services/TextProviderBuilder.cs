@@ -10,7 +10,7 @@ namespace TagPrintMobile.Core.Services
         : MvxTextProviderBuilder
     {
         public TextProviderBuilder()
-            : base("TagPrintMobile", "TagPrintMobileResources/Strings")
+            : base(Constants.GeneralNamespace, Constants.RootFolderForResources)
         {
         }
 

@@ -89,7 +89,7 @@ namespace TagPrintMobile.Core.ViewModels
         private IList<string> sequenceList = new List<string>();
 
         // One saver, so that its writes of the settings file follow each other.
-        private readonly SettingsSaver settingsSaver = new SettingsSaver("BannerSettings.json");
+        private readonly SettingsSaver settingsSaver = new SettingsSaver(Constants.BannerSettingsFileName);
         #endregion
 
         public BannerViewModel(IRepository<Printer> printerRepository, LabelRepository labelRepository, IMvxMessenger messenger)
@@ -802,7 +802,7 @@ namespace TagPrintMobile.Core.ViewModels
         /// </summary>
         private void LoadSavedSettings()
         {
-            SettingsSaver s = new SettingsSaver("BannerSettings.json");
+            SettingsSaver s = new SettingsSaver(Constants.BannerSettingsFileName);
             IDictionary<string, string> settings = s.LoadSettings();
 
             // Both a missing file and an empty dictionary fall back to the defaults.
