@@ -114,8 +114,7 @@ namespace TagPrintMobile.Core.Printing
             commands.AppendLine(String.Format(CultureInfo.InvariantCulture, "I {0},{1},0;0", x, y));
             if (options.Cut) {
                // The cut command takes the copy count as its argument too.
-               var cutMod = options.Count;
-               commands.AppendLine(String.Format("C {0}", cutMod));
+               commands.AppendLine(String.Format("C {0}", options.Count));
             }
             commands.AppendLine(String.Format("A {0}", options.Count));
             return commands.ToString();

@@ -132,8 +132,7 @@ namespace TagPrintMobile.Core.Printing
             if (options.Cut)
             {
                 // cut every x
-                int cutN = options.Count;
-                content.AppendLine(string.Format("SET CUTTER {0}", cutN));
+                content.AppendLine(string.Format("SET CUTTER {0}", options.Count));
             }
             else
             {
@@ -179,11 +178,9 @@ namespace TagPrintMobile.Core.Printing
             // apply app config printer offset
             bitmapY += printerYOffset;
 
-            var bitmapHead = string.Format("BITMAP {0},{1},{2},{3},1,", bitmapX, bitmapY,
+            return string.Format("BITMAP {0},{1},{2},{3},1,", bitmapX, bitmapY,
                 Bitmap.Width,
                 Bitmap.Height);
-
-            return bitmapHead;
         }
 
         #endregion
@@ -212,7 +209,7 @@ namespace TagPrintMobile.Core.Printing
             get
             {
                 // Converts dots to millimetres: 400 dots at 203 dpi is about 50.05 mm.
-                return ((double)Bitmap.Height / Driver.Dpi) * 25.4f;
+                return (Bitmap.Height / Driver.Dpi) * 25.4f;
             }
         }
 

@@ -13,8 +13,7 @@ namespace TagPrintMobile.Core.Sequence
         protected override string MakeValue(long value, int minLength)
         {
             string format = "D" + minLength;
-            string number = value.ToString(format);
-            return number;
+            return value.ToString(format);
         }
 
         /// <summary>

@@ -20,8 +20,7 @@ namespace TagPrintMobile.Core.Sequence
             {
                 zeros = new string('0', minLength - givedNumber.Length);
             }
-            string result = string.Format("{0}{1}", zeros, givedNumber);
-            return result;
+            return string.Format("{0}{1}", zeros, givedNumber);
         }
 
         /// <summary>

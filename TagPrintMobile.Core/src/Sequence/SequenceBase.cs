@@ -47,8 +47,7 @@ namespace TagPrintMobile.Core.Sequence
         {
             get
             {
-                var result = string.Format("{0}{1}{2}", prefix, MakeValue(NumericValue, minLength), suffix);
-                return result;
+                return string.Format("{0}{1}{2}", prefix, MakeValue(NumericValue, minLength), suffix);
             }
         }
 

@@ -20,12 +20,11 @@ namespace TagPrintMobile.Core.Services
             {
                 // Maps every creatable type whose name ends in "ViewModel" to a file of the same
                 // name, so each screen needs a matching strings file.
-                var result = this.GetType()
+                return this.GetType()
                     .Assembly
                     .CreatableTypes()
                     .Where(t => t.Name.EndsWith("ViewModel"))
                     .ToDictionary(t => t.Name, t => t.Name);
-                return result;
             }
         }
     }

@@ -52,8 +52,7 @@ namespace TagPrintMobile.Core.Settings
             }
 
             var jsonConverter = Mvx.Resolve<IMvxJsonConverter>();
-            var raw = jsonConverter.DeserializeObject<Dictionary<string, string>>(jsonText);
-            return raw;
+            return jsonConverter.DeserializeObject<Dictionary<string, string>>(jsonText);
         }
 
         private void DoSave()

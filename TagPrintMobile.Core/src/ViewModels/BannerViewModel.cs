@@ -763,8 +763,6 @@ namespace TagPrintMobile.Core.ViewModels
         {
             // Rewrites every setting on each change, so the file always holds a complete set of
             // keys.
-            SettingsSaver s = this.settingsSaver;
-
             Dictionary<string, string> settings = new Dictionary<string, string>
                                                   {
                                                       { "Text", Text },
@@ -794,7 +792,7 @@ namespace TagPrintMobile.Core.ViewModels
                                                       { "UseDebugBox", UseDebugBox.ToString() }
                                                   };
 
-            s.SaveSettings(settings);
+            this.settingsSaver.SaveSettings(settings);
         }
 
         /// <summary>
@@ -988,8 +986,7 @@ namespace TagPrintMobile.Core.ViewModels
             {
                 return "All";
             }
-            var p = PrinterProvider.GetPrinterFor(printer);
-            return p.DriverName;
+            return PrinterProvider.GetPrinterFor(printer).DriverName;
         }
 
         /// <summary>
@@ -1298,9 +1295,7 @@ namespace TagPrintMobile.Core.ViewModels
             // The pattern is chosen from the first match only, and Regex.Replace then replaces
             // every match of that pattern in the input.
             Regex seqRegex = new Regex(BuildSequenceReplacePattern(input));
-            string result = seqRegex.Replace(input, replacement);
-
-            return result;
+            return seqRegex.Replace(input, replacement);
         }
 
         /// <summary>

@@ -99,8 +99,7 @@ namespace TagPrintMobile.Droid.Services
             {
                 using (var http = new WebClient())
                 {
-                    var resp = http.DownloadString("http://" + this.host);
-                    return resp;
+                    return http.DownloadString("http://" + this.host);
                 }
             }
             catch (Exception)
@@ -130,8 +129,7 @@ namespace TagPrintMobile.Droid.Services
                     var stream = client.GetStream();
                     var data = new byte[256];
                     var bytes = stream.Read(data, 0, data.Length);
-                    var text =  Encoding.ASCII.GetString(data, 0, bytes);
-                    return text;
+                    return Encoding.ASCII.GetString(data, 0, bytes);
                 }
             }
             catch (Exception)
