@@ -37,7 +37,7 @@ namespace TagPrintMobile.Core
         public string DumpBitmap()
         {
             StringBuilder builder = new StringBuilder();
-            string original = string.Empty;
+            string line = string.Empty;
             int index = 0;
             foreach(var b in Data) 
             {
@@ -46,17 +46,17 @@ namespace TagPrintMobile.Core
                 {
                     s = "0" + s;
                 }
-                original += s;
+                line += s;
 
                 index++;
                 if (index < Width) continue;
-                builder.AppendLine(original);
-                original = string.Empty;
+                builder.AppendLine(line);
+                line = string.Empty;
                 index = 0;
             }
-            if (!string.IsNullOrEmpty(original))
+            if (!string.IsNullOrEmpty(line))
             {
-                builder.AppendLine(original);
+                builder.AppendLine(line);
             }
             return builder.ToString();
         }

@@ -33,9 +33,9 @@ namespace TagPrintMobile.Droid
             // Inflates through the current top activity's binding context so MvvmCross bindings in
             // the layout apply. When no IMvxBindingContextOwner is on top, the cast yields null and
             // the application context inflates it instead.
-            var contexOwner = Mvx.Resolve<IMvxAndroidCurrentTopActivity>().Activity as IMvxBindingContextOwner;
-            var inflatedViewGroup = contexOwner != null
-                ? contexOwner.BindingInflate(Resource.Layout.ToastErrorLayout, null)
+            var contextOwner = Mvx.Resolve<IMvxAndroidCurrentTopActivity>().Activity as IMvxBindingContextOwner;
+            var inflatedViewGroup = contextOwner != null
+                ? contextOwner.BindingInflate(Resource.Layout.ToastErrorLayout, null)
                 : ((LayoutInflater)_applicationContext.GetSystemService(Context.LayoutInflaterService)).Inflate(Resource.Layout.ToastErrorLayout, null);
 
             var textView = inflatedViewGroup.FindViewById<Android.Widget.TextView>(Resource.Id.ErrorText);

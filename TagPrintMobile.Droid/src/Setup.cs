@@ -175,7 +175,7 @@ namespace TagPrintMobile.Droid
         /// </summary>
         private void CopySettingsFile(string filename)
         {
-            string binName = "Settings/" + filename;
+            string assetName = "Settings/" + filename;
 
             var path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
             var file = Path.Combine(path, "Settings/" + filename);
@@ -188,7 +188,7 @@ namespace TagPrintMobile.Droid
             var info = new FileInfo(file);
             info.Directory.Create();
 
-            using (var br = new BinaryReader(this.ApplicationContext.Assets.Open(binName)))
+            using (var br = new BinaryReader(this.ApplicationContext.Assets.Open(assetName)))
             {
                 using (var bw = new BinaryWriter(new FileStream(file, FileMode.Create)))
                 {

@@ -30,25 +30,25 @@ namespace TagPrintMobile.Core.Printing
         {
             // Columns per group, rounded up. Example: 7 columns in 2 groups gives 4 per group, so
             // columns 4 to 6 sit in the second group.
-            int columnGap = 0;
+            int columnsPerGroup = 0;
             if (labelTemplate.SheetData.ColumnGroups > 1) 
             {
-                columnGap = labelTemplate.SheetData.Columns / labelTemplate.SheetData.ColumnGroups;
-                if ((columnGap * labelTemplate.SheetData.ColumnGroups) < labelTemplate.SheetData.Columns) 
+                columnsPerGroup = labelTemplate.SheetData.Columns / labelTemplate.SheetData.ColumnGroups;
+                if ((columnsPerGroup * labelTemplate.SheetData.ColumnGroups) < labelTemplate.SheetData.Columns) 
                 {
-                    columnGap++;
+                    columnsPerGroup++;
                 }
             }
             double left = (labelTemplate.LabelData.Width + labelTemplate.SheetData.ColumnGap) * column;
             // With only one column per group, no group gap is added.
-            if ((labelTemplate.SheetData.ColumnGroups > 1) && (columnGap > 1)) 
+            if ((labelTemplate.SheetData.ColumnGroups > 1) && (columnsPerGroup > 1)) 
             {
-                int x = column / columnGap;
-                if (x > 0) 
+                int groupsCrossed = column / columnsPerGroup;
+                if (groupsCrossed > 0) 
                 {
                     // Each group boundary crossed swaps one ordinary column gap for the wider
                     // group gap.
-                    left += x * (labelTemplate.SheetData.ColumnGroupGap - labelTemplate.SheetData.ColumnGap);
+                    left += groupsCrossed * (labelTemplate.SheetData.ColumnGroupGap - labelTemplate.SheetData.ColumnGap);
                 }
             }
             return left + labelTemplate.SheetData.MarginLeft;
@@ -59,23 +59,23 @@ namespace TagPrintMobile.Core.Printing
         /// </summary>
         protected double GetTop(int row) 
         {
-            int gap = 0;
+            int rowsPerGroup = 0;
             if (labelTemplate.SheetData.RowGroups > 1) 
             {
                 // Rows per group, rounded up the same way as columns.
-                gap = labelTemplate.SheetData.Rows / labelTemplate.SheetData.RowGroups;
-                if ((gap * labelTemplate.SheetData.RowGroups) < labelTemplate.SheetData.Rows) 
+                rowsPerGroup = labelTemplate.SheetData.Rows / labelTemplate.SheetData.RowGroups;
+                if ((rowsPerGroup * labelTemplate.SheetData.RowGroups) < labelTemplate.SheetData.Rows) 
                 {
-                    gap++;
+                    rowsPerGroup++;
                 }
             }
             double top = (labelTemplate.LabelData.Height + labelTemplate.SheetData.RowGap) * row;
-            if ((labelTemplate.SheetData.RowGroups > 1) && (gap > 1)) 
+            if ((labelTemplate.SheetData.RowGroups > 1) && (rowsPerGroup > 1)) 
             {
-                int x = row / gap;
-                if (x > 0) 
+                int groupsCrossed = row / rowsPerGroup;
+                if (groupsCrossed > 0) 
                 {
-                    top += x * (labelTemplate.SheetData.RowGroupGap - labelTemplate.SheetData.RowGap);
+                    top += groupsCrossed * (labelTemplate.SheetData.RowGroupGap - labelTemplate.SheetData.RowGap);
                 }
             }
             return top + labelTemplate.SheetData.MarginTop;

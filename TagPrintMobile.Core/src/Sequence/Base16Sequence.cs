@@ -15,13 +15,13 @@ namespace TagPrintMobile.Core.Sequence
         {
             // Convert.ToString gives two's-complement digits for negative values, so -1 prints as
             // FFFFFFFFFFFFFFFF.
-            string givedNumber = Convert.ToString(value, 16);
+            string number = Convert.ToString(value, 16);
             string zeros = string.Empty;
-            if (givedNumber.Length < minLength)
+            if (number.Length < minLength)
             {
-                zeros = new string('0', minLength - givedNumber.Length);
+                zeros = new string('0', minLength - number.Length);
             }
-            string result = String.Format("{0}{1}", zeros, givedNumber);
+            string result = String.Format("{0}{1}", zeros, number);
             return result.ToUpper();
         }
 

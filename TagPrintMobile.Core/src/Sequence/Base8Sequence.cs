@@ -14,13 +14,13 @@ namespace TagPrintMobile.Core.Sequence
         /// </summary>
         protected override string MakeValue(long value, int minLength)
         {
-            string givedNumber = Convert.ToString(value, 8);
+            string number = Convert.ToString(value, 8);
             string zeros = string.Empty;
-            if (givedNumber.Length < minLength)
+            if (number.Length < minLength)
             {
-                zeros = new string('0', minLength - givedNumber.Length);
+                zeros = new string('0', minLength - number.Length);
             }
-            return string.Format("{0}{1}", zeros, givedNumber);
+            return string.Format("{0}{1}", zeros, number);
         }
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace TagPrintMobile.Core.Sequence
             return string.Empty;
         }
 
-        protected override void Reset(string initalValue)
+        protected override void Reset(string initialValue)
         {
         }
     }

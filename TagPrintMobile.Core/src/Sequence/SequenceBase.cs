@@ -41,7 +41,7 @@ namespace TagPrintMobile.Core.Sequence
 
         protected abstract string MakeValue(long value, int minLength);
 
-        protected abstract void Reset(string initalValue);
+        protected abstract void Reset(string initialValue);
 
         public virtual string Value
         {

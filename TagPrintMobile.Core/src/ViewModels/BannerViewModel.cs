@@ -54,8 +54,8 @@ namespace TagPrintMobile.Core.ViewModels
         private string font;
         private IList<string> fontList;
 
-        private ContinuousMode bannermode;
-        private float bannerwidth;
+        private ContinuousMode bannerMode;
+        private float bannerWidth;
         private float bannerGap;
 
         private string material;
@@ -447,15 +447,15 @@ namespace TagPrintMobile.Core.ViewModels
 
         public ContinuousMode BannerMode
         {
-            get { return this.bannermode; }
+            get { return this.bannerMode; }
             set
             {
-                if (this.bannermode == value)
+                if (this.bannerMode == value)
                 {
                     return;
                 }
 
-                this.bannermode = value;
+                this.bannerMode = value;
                 RaisePropertyChanged(() => BannerMode);
 
                 // The material filter depends on the mode, so the material list must refresh.
@@ -469,15 +469,15 @@ namespace TagPrintMobile.Core.ViewModels
 
         public float BannerWidth
         {
-            get { return this.bannerwidth; }
+            get { return this.bannerWidth; }
             set
             {
-                if (this.bannerwidth == value)
+                if (this.bannerWidth == value)
                 {
                     return;
                 }
 
-                this.bannerwidth = value;
+                this.bannerWidth = value;
                 RaisePropertyChanged(() => BannerWidth);
 
                 SaveSettings();
@@ -863,8 +863,8 @@ namespace TagPrintMobile.Core.ViewModels
             cutEvery = s.TryGetValue("CutEvery", out value) ? int.Parse(value) : cutEvery;
             cutAtEnd = s.TryGetValue("CutAtEnd", out value) ? bool.Parse(value) : cutAtEnd;
             inversePrint = s.TryGetValue("InversePrint", out value) ? bool.Parse(value) : inversePrint;
-            bannermode = s.TryGetValue("Mode", out value) ? (ContinuousMode) Enum.Parse(typeof (ContinuousMode), value, true) : bannermode;
-            bannerwidth = s.TryGetValue("BannerWidth", out value) ? float.Parse(value, CultureInfo.InvariantCulture) : bannerwidth;
+            bannerMode = s.TryGetValue("Mode", out value) ? (ContinuousMode) Enum.Parse(typeof (ContinuousMode), value, true) : bannerMode;
+            bannerWidth = s.TryGetValue("BannerWidth", out value) ? float.Parse(value, CultureInfo.InvariantCulture) : bannerWidth;
             bannerGap = s.TryGetValue("BannerGap", out value) ? float.Parse(value, CultureInfo.InvariantCulture) : bannerGap;
             isSequence = s.TryGetValue("IsSequence", out value) ? bool.Parse(value) : isSequence;
             sequenceReverse = s.TryGetValue("SequenceReverse", out value) ? bool.Parse(value) : sequenceReverse;
@@ -904,9 +904,9 @@ namespace TagPrintMobile.Core.ViewModels
             cutEvery = 1;
             cutAtEnd = false;
             inversePrint = false;
-            bannermode = ContinuousMode.Continuous;
+            bannerMode = ContinuousMode.Continuous;
             // The default banner width is 0.375.
-            bannerwidth = 0.375f;
+            bannerWidth = 0.375f;
             bannerGap = 0;
             isSequence = false;
             sequenceIncrement = 1;

@@ -33,8 +33,8 @@ namespace TagPrintMobile.Core.ViewModels
         /// </summary>
         public void Init(int id, bool selected)
         {
-            var setup = repository.GetAll().Where(x => x.Id == id);
-            var tia = setup.FirstOrDefault();
+            var matches = repository.GetAll().Where(x => x.Id == id);
+            var tia = matches.FirstOrDefault();
             if (tia == null)
             {
                 return;

@@ -205,20 +205,20 @@ namespace TagPrintMobile.Droid.Services
 
             var measuredSize = new SizeF(measuredWidth, myStaticLayout.Height);
             var bestSize = measuredSize;
-            var localAdjust = 1f;
-            var localAdjust2 = 1f;
+            var widthAdjust = 1f;
+            var heightAdjust = 1f;
 
             // Calculate a scale ratio
             // Using 92% to make sure it fits... may need to make this adjustable
             if (bounds.Width > 0)
-                localAdjust = measuredSize.Width > fixedBounds.Width ? (fixedBounds.Width / measuredSize.Width) * 0.92f : 1f;
+                widthAdjust = measuredSize.Width > fixedBounds.Width ? (fixedBounds.Width / measuredSize.Width) * 0.92f : 1f;
 
             // Example: text 1000 dots wide in a 500-dot box gives 500/1000 * 0.92 = 0.46.
             if (bounds.Height > 0)
-                localAdjust2 = measuredSize.Height > fixedBounds.Height ? (fixedBounds.Height / measuredSize.Height) * 0.92f : 1f;
+                heightAdjust = measuredSize.Height > fixedBounds.Height ? (fixedBounds.Height / measuredSize.Height) * 0.92f : 1f;
 
             // Pick the smallest adjustment to make sure i fits in both dimensions
-            adjust = Math.Min(localAdjust, localAdjust2);
+            adjust = Math.Min(widthAdjust, heightAdjust);
 
             // We treat 0 as autosize, we will override bestsize if we are not autosizing
             if (bounds.Width > 0)

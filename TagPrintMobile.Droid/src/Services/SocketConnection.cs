@@ -143,10 +143,10 @@ namespace TagPrintMobile.Droid.Services
             this.socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             try
             {
-                var entry = Dns.GetHostAddresses(this.host);
+                var addresses = Dns.GetHostAddresses(this.host);
                 // Uses only the first resolved address; an empty list throws and is reported as
                 // failure.
-                var address = entry.First();
+                var address = addresses.First();
                 var endPoint = new IPEndPoint(address, this.port);
                 
                 var result = this.socket.BeginConnect(endPoint, null, null);

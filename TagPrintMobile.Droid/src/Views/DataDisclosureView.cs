@@ -53,16 +53,16 @@ namespace TagPrintMobile.Droid.Views
             }
             catch (ActivityNotFoundException)
             {
-                var builder1 = new AlertDialog.Builder(this);
-                builder1.SetTitle("TagPrint Xpress");
-                builder1.SetMessage("No application found to display file");
-                builder1.SetPositiveButton("OK", delegate(object o, DialogClickEventArgs eventArgs)
+                var builder = new AlertDialog.Builder(this);
+                builder.SetTitle("TagPrint Xpress");
+                builder.SetMessage("No application found to display file");
+                builder.SetPositiveButton("OK", delegate(object o, DialogClickEventArgs eventArgs)
                 {
-                    builder1.Dispose();
+                    builder.Dispose();
                     this.Finish();
                 });
 
-                builder1.Show();
+                builder.Show();
             }             
         }
         
