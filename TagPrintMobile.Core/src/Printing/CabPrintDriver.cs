@@ -77,10 +77,10 @@ namespace TagPrintMobile.Core.Printing
         {
             var commands = new List<byte>();
             commands.AddRange(Encoding.UTF8.GetBytes("dPNG;0\r\n"));
-            commands.Add((byte)27);
+            commands.Add(27);
             commands.Add((byte)':');
             commands.AddRange(PngData);
-            commands.Add((byte)27);
+            commands.Add(27);
             commands.AddRange(Encoding.UTF8.GetBytes("end-of-data"));
             return commands.ToArray();
         }
