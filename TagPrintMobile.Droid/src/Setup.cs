@@ -63,7 +63,7 @@ namespace TagPrintMobile.Droid
             
            
             // Assets are copied before the services are registered.
-            var errorDisplayer = new ErrorDisplayer(this.ApplicationContext);
+            new ErrorDisplayer(this.ApplicationContext);
             Mvx.RegisterType<IConnectionProvider, ConnectionProviderService>();
             Mvx.RegisterType<IViewModelCloser, DroidViewModelCloser>();
             Mvx.RegisterType<IRenderEngine, RenderEngine>();

@@ -91,8 +91,8 @@ namespace TagPrintMobile.Core.Printing
             var pageSize = BuildPageSize(options);
             // The horizontal origin starts from half the print width minus a term derived from the
             // bitmap width, then adds the driver, label-margin and printer offsets.
-            var xRemainder = (Driver.PrintWidth / 2 - ((Bitmap.Width / 2d) * 8) / Driver.Dpi * 25.4);
-            var x = xRemainder + (Driver.XOffset / 1000);
+            var centredX = (Driver.PrintWidth / 2 - ((Bitmap.Width / 2d) * 8) / Driver.Dpi * 25.4);
+            var x = centredX + (Driver.XOffset / 1000);
             x = x + labelMarginLeft;
             x = x + printerXOffset;
             // The vertical origin places half the margin above the image, then adds the same three
